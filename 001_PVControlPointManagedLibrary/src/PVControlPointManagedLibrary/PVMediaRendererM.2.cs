@@ -1,0 +1,18 @@
+using System.Runtime.InteropServices;
+using System.Runtime.InteropServices.ComTypes;
+using PVControlPointInterop;
+
+namespace PVControlPointManagedLibrary
+{
+    /// <summary>
+    /// The bool return is marshalled as a single byte, so native callers read one byte, not a
+    /// four-byte int.
+    /// </summary>
+    [return : MarshalAs(UnmanagedType.U1)]
+    public delegate bool PVMediaRendererListMRemoveDelegate(PVMediaRendererM p0);
+
+    public delegate void PVMediaRendererListMAddDelegate(PVMediaRendererM p0);
+
+    public delegate void MediaRendererEventHandler(PVMediaRendererM Renderer,PVMediaRendererEventM ev);
+
+}
