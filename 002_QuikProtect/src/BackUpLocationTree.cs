@@ -452,7 +452,6 @@ namespace QuikProtect
             // Backups go into a folder named after this machine unless a stored target says
             // otherwise.
             this.sSaveDirectory = Environment.MachineName;
-            // The SavePath setter touches only sSavePath, not the text box.
             this.SavePath = string.Empty;
 
             #region Set display text
@@ -1335,6 +1334,7 @@ namespace QuikProtect
             {
 
                 this.sSavePath = value;
+                this.txtSavePath.Text = value;
 
             }
         }

@@ -560,7 +560,7 @@ namespace QuikProtect
                 pnlBackUpWhenMain.Visible = false;
                 pnlBackupSummary.Visible = false;
 
-                lblBackUpSummaryBtn.Image = Properties.Resources.WhatNavButton_dn;
+                lblBackUpSummaryBtn.Image = Properties.Resources.SummaryNavButton_dn;
                 lblBackUpSummaryBtn.ForeColor = Color.White;
                 bWhatClicked = false;
                 bWhereClicked = false;

@@ -48,10 +48,6 @@ namespace QuikProtect
         private bool BalloonPause;
         //For testing purposes
         private bool debugging;
-        /// <summary>
-        /// The enum values follow the order shown, Sunday through Saturday as 0 to 6.
-        /// </summary>
-        enum DaysOfWeek { SUN, MON, TUE, WED, THU, FRI, SAT }; //0, 1, 2, 3, 4, 5, 6
         private DaysOfWeek myDays;
 
         //Settings holder for registry

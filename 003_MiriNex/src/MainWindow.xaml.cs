@@ -162,6 +162,7 @@ namespace MiriNex
                 (this.destCombobox.SelectedItem == null) ? null :
                 ((PVMediaServerM)(this.destCombobox.SelectedItem)).UniqueId;
             Properties.Settings.Default.MaxCopySize = this.m_maxCopySize;
+            Properties.Settings.Default.Save();
 
             // Requests are cancelled and the manager event unsubscribed while the window is
             // closing. PVControlPointM.Cleanup runs only after base.OnClosed.
@@ -181,13 +182,13 @@ namespace MiriNex
             PVControlPointM.Cleanup();
         }
 
-        public LazyLoadedMediaItemList ItemList { get { return m_itemList; } }
+        public PVLazyLoadedMediaItemListM ItemList { get { return m_itemList; } }
        
         private void OnControlPointEvent(PVControlPointEventM cpEvent)
         {
             switch (cpEvent.EventType)
             {
-                case CONTROL_POINT_M_EVENT.DEVICE_ADDED:
+                case CONTROL_POINT_M_EVENT.SERVER_ADDED:
                     PVMediaServerM newServer = cpEvent.GetServerForEvent();
                    
                     if (newServer != null)
@@ -278,7 +279,7 @@ namespace MiriNex
                             {
                                 // if there was no last selected dest server, at least set it to something if available
                                 string lastSelected = m_lastSelectedDestServerId;
-                                this.destCombobox.SelectedIndex = 1;
+                                this.destCombobox.SelectedIndex = 0;
                                 m_lastSelectedDestServerId = lastSelected;
                             }
                         }));
@@ -300,7 +301,7 @@ namespace MiriNex
                     break;
                 // Progress events are stopped and the handler unsubscribed before the server
                 // leaves both lists.
-                case CONTROL_POINT_M_EVENT.DEVICE_REMOVED:
+                case CONTROL_POINT_M_EVENT.SERVER_REMOVED:
                     PVMediaServerM disappearedServer = cpEvent.GetServerForEvent();
 
                     if (disappearedServer != null)
@@ -323,7 +324,7 @@ namespace MiriNex
         {
             switch (serverEvent.EventType)
             {
-                case MEDIA_SERVER_M_EVENT.MEDIA_RESULT_RETURNED:
+                case MEDIA_SERVER_M_EVENT.MEDIA_RESULT_AVAILABLE:
                     {
                         if (server == null)
                             break;
@@ -349,13 +350,13 @@ namespace MiriNex
                             ((PVMediaItemM)results[0]).IsOnlineItem : false;
                         if (bDoesResultHaveOnlineItems)
                         {
-                            m_itemList.ResultsSize = 0;
+                            m_itemList.TotalSize = 0;
 
                         }
                         else
                         {
                             // process the results
-                            m_itemList.ResultsSize = resultSize;
+                            m_itemList.TotalSize = resultSize;
 
                             // add the results
                             m_itemList.AddResultsToList(results, (uint)mediaResult.StartIndex);
@@ -363,7 +364,7 @@ namespace MiriNex
 
                         break;
                     }
-                case MEDIA_SERVER_M_EVENT.MEDIA_REQUEST_COMPLETE:
+                case MEDIA_SERVER_M_EVENT.MEDIA_RESULT_ALL_AVAILABLE:
                     {
                         if (server == null)
                             break;
@@ -374,17 +375,19 @@ namespace MiriNex
                         server.CancelMediaRequest(mediaResult.RequestID);
                     }
                     break;
+                case MEDIA_SERVER_M_EVENT.ITEM_UPLOAD_COMPLETE:
                 case MEDIA_SERVER_M_EVENT.MEDIA_REQUEST_FAILED:
-                case MEDIA_SERVER_M_EVENT.DRILL_DOWN_FAILED:
-                    // On the destination server, a failed drill down ends the whole copy. A failed
-                    // media request ends only the current item: the item is recorded for duplicate
-                    // detection, counted, and the next item is started from this handler.
+                case MEDIA_SERVER_M_EVENT.ITEM_UPLOAD_FAILED:
+                    // On the destination server, a failed upload ends the whole copy. A finished
+                    // upload or a failed media request ends only the current item: the item is
+                    // recorded for duplicate detection, counted, and the next item is started from
+                    // this handler.
                     if (server == m_destServer)
                     {
-                        // Cleared first, so PERCENT_COMPLETE events are ignored until
+                        // Cleared first, so ITEM_UPLOAD_PROGRESS events are ignored until
                         // UploadNextItem sets the next request ID.
                         m_currentUploadRequestID = -1;
-                        if (serverEvent.EventType == MEDIA_SERVER_M_EVENT.DRILL_DOWN_FAILED)
+                        if (serverEvent.EventType == MEDIA_SERVER_M_EVENT.ITEM_UPLOAD_FAILED)
                         {
                             Dispatcher.Invoke(new MethodInvoker(() =>
                             {
@@ -405,7 +408,7 @@ namespace MiriNex
                         }
                     }
                     break;
-                case MEDIA_SERVER_M_EVENT.PERCENT_COMPLETE:
+                case MEDIA_SERVER_M_EVENT.ITEM_UPLOAD_PROGRESS:
                     if (server == m_destServer)
                     {
                         // A value of -1 means no upload is running, for example after a cancel, so
@@ -438,7 +441,7 @@ namespace MiriNex
                 m_lastRequestID = BrowseServer(m_sourceServer,
                     item.UniqueID, 0, 0,
                     CONTAINER_PAGE_SIZE, DEFAULT_PAGE_PRE_BUFFER_SIZE,
-                    (uint)ITEM_DATA_TYPE.ITEM_DATA_ALL);
+                    (uint)MEDIA_SERVER_FIELD_TYPE.ALL);
                 m_itemList.Server = m_sourceServer;
                 m_itemList.ServerRequestID = m_lastRequestID;
                 m_currentContainer = item;
@@ -499,7 +502,7 @@ namespace MiriNex
             {
                 m_lastRequestID = BrowseServer(m_sourceServer, "0", 0, 0,
                     DEFAULT_PAGE_SIZE, DEFAULT_PAGE_PRE_BUFFER_SIZE,
-                    (uint)ITEM_DATA_TYPE.ITEM_DATA_ALL);
+                    (uint)MEDIA_SERVER_FIELD_TYPE.ALL);
             }
         }
 
@@ -634,8 +637,8 @@ namespace MiriNex
             {
                 m_destServer.SendProgressUpdateEvents = true;
                 // Progress runs from 0 to count * 100. Each finished item adds 100, and
-                // PERCENT_COMPLETE adds the current item's percentage. With 3 items the maximum is
-                // 300, and the second item at 40% shows 140.
+                // ITEM_UPLOAD_PROGRESS adds the current item's percentage. With 3 items the
+                // maximum is 300, and the second item at 40% shows 140.
                 copyProgress.Maximum = m_uploadList.Count * 100;
                 copyProgress.Value = 0;
                 m_numItemsToUpload = m_uploadList.Count;
@@ -651,6 +654,10 @@ namespace MiriNex
                 // The head is taken and then removed once UploadItem returns. The next call comes
                 // from OnServerEvent when this upload ends. An empty list ends the copy.
                 m_currentUploadItem = m_uploadList[0];
+                Dispatcher.Invoke(new MethodInvoker(() =>
+                {
+                    itemProgressThumbnail.DataContext = m_currentUploadItem;
+                }));
                 m_currentUploadRequestID = m_destServer.UploadItem(m_currentUploadItem);
                 m_uploadList.RemoveAt(0);
             }
@@ -669,6 +676,8 @@ namespace MiriNex
             // last media type is only passed on for a local destination.
             this.CopyInProgress = false;
             this.m_currentUploadRequestID = -1;
+            // A cancel during the folder walk never set CopyInProgress, so its controls are reset here.
+            ClearControlsFromLoadingContainersInProgress();
 
             if (m_numItemsUploaded == m_numItemsToUpload)
             {
@@ -677,7 +686,7 @@ namespace MiriNex
                             Locale.UIStrings.ProgramTitle,
                             string.Format(Locale.UIStrings.CopySuccessful, m_numItemsUploaded),
                             m_destServer.IsLocal ?
-                            m_lastUploadedMediaType : MEDIA_ITEM_M_TYPE.MIT_ALL);
+                            m_lastUploadedMediaType : MEDIA_ITEM_M_TYPE.UNKNOWN);
             }
             else
             {
@@ -686,7 +695,7 @@ namespace MiriNex
                             Locale.UIStrings.ProgramTitle,
                             string.Format(Locale.UIStrings.PartialCopy, m_numItemsUploaded, m_numItemsToUpload),
                             m_destServer.IsLocal ?
-                            m_lastUploadedMediaType : MEDIA_ITEM_M_TYPE.MIT_ALL);
+                            m_lastUploadedMediaType : MEDIA_ITEM_M_TYPE.UNKNOWN);
             }
         }
 
@@ -758,13 +767,13 @@ namespace MiriNex
             // Audio items match on artist, album and name, and other items match on name and
             // folder. Earlier uploads only count when they went between the same source and
             // destination servers. Items already queued count regardless of servers.
-            if (item.Type == MEDIA_ITEM_M_TYPE.MIT_AUDIO_ITEM)
+            if (item.Type == MEDIA_ITEM_M_TYPE.MUSIC)
             {
                 foreach (UploadInfo info in m_previouslyUploadedList)
                 {
                     if (info.m_sourceServer == m_sourceServer
                         && info.m_destServer == m_destServer
-                        && info.m_item.Type == MEDIA_ITEM_M_TYPE.MIT_AUDIO_ITEM 
+                        && info.m_item.Type == MEDIA_ITEM_M_TYPE.MUSIC 
                         && info.m_item.Artist == item.Artist
                         && info.m_item.Album == item.Album
                         && info.m_item.Name == item.Name)
@@ -777,7 +786,7 @@ namespace MiriNex
                 {
                     foreach (PVMediaItemM queuedItem in m_uploadList)
                     {
-                        if (queuedItem.Type == MEDIA_ITEM_M_TYPE.MIT_AUDIO_ITEM
+                        if (queuedItem.Type == MEDIA_ITEM_M_TYPE.MUSIC
                         && queuedItem.Artist == item.Artist
                         && queuedItem.Album == item.Album
                         && queuedItem.Name == item.Name)
@@ -794,7 +803,7 @@ namespace MiriNex
                 {
                     if (info.m_sourceServer == m_sourceServer
                         && info.m_destServer == m_destServer
-                        && info.m_item.Type != MEDIA_ITEM_M_TYPE.MIT_AUDIO_ITEM
+                        && info.m_item.Type != MEDIA_ITEM_M_TYPE.MUSIC
                         && info.m_item.Name == item.Name
                         && info.m_item.Folder == item.Folder)
                     {
@@ -807,7 +816,7 @@ namespace MiriNex
                 {
                     foreach (PVMediaItemM queuedItem in m_uploadList)
                     {
-                        if (queuedItem.Type != MEDIA_ITEM_M_TYPE.MIT_AUDIO_ITEM
+                        if (queuedItem.Type != MEDIA_ITEM_M_TYPE.MUSIC
                         && queuedItem.Name == item.Name
                         && queuedItem.Folder == item.Folder)
                         {
@@ -1057,13 +1066,13 @@ namespace MiriNex
         private int BrowseServer(PVMediaServerM server, string strParentID, int startIndex = 0, 
             int numItemsRequested = 0, int pageSize = DEFAULT_PAGE_SIZE, 
             int preFetchSize = DEFAULT_PAGE_PRE_BUFFER_SIZE, 
-            uint requestedData = (uint)ITEM_DATA_TYPE.ITEM_DATA_ALL, 
+            uint requestedData = (uint)MEDIA_SERVER_FIELD_TYPE.ALL, 
             string strSortCriteria = null)
         { 
             // A null sort criteria is sent as an empty string.
             return server.Browse(strParentID, startIndex, numItemsRequested, 
                 pageSize, preFetchSize, 
-                PVControlPointManagedLibrary.MEDIA_SERVER_CHILD_TYPE.SC_ALL, 
+                PVControlPointManagedLibrary.MEDIA_SERVER_CHILD_TYPE.ALL, 
                 requestedData, strSortCriteria == null ? "" : strSortCriteria ); 
         }
 
@@ -1124,8 +1133,8 @@ namespace MiriNex
         private string m_lastSelectedSourceServerId;
         private string m_lastSelectedDestServerId;
 
-        private LazyLoadedMediaItemList m_itemList = 
-            new LazyLoadedMediaItemList(null, -1);
+        private PVLazyLoadedMediaItemListM m_itemList = 
+            new PVLazyLoadedMediaItemListM(null, -1);
         private List<PVMediaItemM> m_uploadList;
         private List<PVMediaItemContainerM> m_containersToLoad;
 
@@ -1147,7 +1156,7 @@ namespace MiriNex
         private System.Windows.Forms.Timer m_searchServerTimer;
 
         // previously uploaded bookkeeping
-        private MEDIA_ITEM_M_TYPE m_lastUploadedMediaType = MEDIA_ITEM_M_TYPE.MIT_ALL;
+        private MEDIA_ITEM_M_TYPE m_lastUploadedMediaType = MEDIA_ITEM_M_TYPE.UNKNOWN;
         /// <summary>
         /// Kept for the window's lifetime. It grows with every finished item and feeds IsDuplicate.
         /// </summary>

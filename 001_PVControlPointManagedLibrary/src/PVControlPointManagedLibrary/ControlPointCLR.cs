@@ -525,6 +525,12 @@ PVMediaItem_delete (pItem);
 				if (pList != null) {
 					ret = new PVMediaItemListM (pList);
 					PVMediaItemList_delete (pList);
+					// Containers among the results follow this server's events.
+					foreach (object item in ret) {
+						PVMediaItemContainerM container = item as PVMediaItemContainerM;
+						if (((object)container != null) && (container.ParentServer != this))
+							container.ParentServer = this;
+					}
 				}
 			}
 			return ret;
@@ -595,7 +601,7 @@ if (pResult != null) {
 // item it pointed to.
 void * pItem = PVMetadataServerResult_item_get (pResult);
 if (pItem != null) {
-PVMediaItemM item = PVMediaItemM.GetMediaItemFromID (pItem);
+PVMediaItemM item = PVMediaItemM.GetMediaItemFromID ((int)pItem);
 if (item != null) {
 item.MetadataUpdated ((uint)PVMetadataServerResult_metadataFlags_get (pResult));
 }

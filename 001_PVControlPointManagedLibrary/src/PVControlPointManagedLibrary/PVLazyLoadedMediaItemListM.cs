@@ -86,7 +86,7 @@ namespace PVControlPointManagedLibrary
                 {
                     m_totalSize = value;
 
-                    RaiseCollectionChanged(this, 
+                    raise_CollectionChanged(this, 
                         new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
                 }
             }
@@ -252,7 +252,7 @@ namespace PVControlPointManagedLibrary
 
             for (int i = 0; i < itemList.Count; i++)
             {
-                RaiseCollectionChanged(this,
+                raise_CollectionChanged(this,
                     new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Replace, itemList[i], oldItems[i], i + (int)startIndex));
             }
 
@@ -332,7 +332,7 @@ namespace PVControlPointManagedLibrary
 
         private void OnServerEvent(PVMediaServerM server, PVMediaServerEventM serverEvent)
         {
-            if (serverEvent.EventType == MEDIA_SERVER_M_EVENT.MEDIA_RESULT)
+            if (serverEvent.EventType == MEDIA_SERVER_M_EVENT.MEDIA_RESULT_AVAILABLE)
             {
                 PVMediaServerResultM result = serverEvent.GetMediaResultForEvent();
                 // Events for other requests, including the user's own fetches, are ignored here.

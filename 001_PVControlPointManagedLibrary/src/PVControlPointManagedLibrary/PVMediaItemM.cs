@@ -17,7 +17,7 @@ namespace PVControlPointManagedLibrary
 	/// gets a process-wide numeric ID registered in a weak list, so lookups by ID do not keep items
 	/// alive.
 	/// </summary>
-	public unsafe class PVMediaItemM : INotifyPropertyChanged, IDisposable
+	public unsafe partial class PVMediaItemM : INotifyPropertyChanged, IDisposable
 	{
 		#region types and constants
 		/// <summary>
@@ -32,7 +32,7 @@ namespace PVControlPointManagedLibrary
 					pItem->get_Type() != PVMediaItem.MEDIA_ITEM_TYPE.MEDIA_ITEM_TYPE_PLAYLIST)
 					return new PVMediaItemM(pItem);
 				else
-					return PVMediaItemContainerM.GetContainer((PVMediaItemContainer*)pItem);
+					return PVMediaItemContainerM.GetContainer((IntPtr)pItem);
 			}
 		}
 		#endregion
@@ -867,7 +867,7 @@ namespace PVControlPointManagedLibrary
 		#region private/protected members
 		
 		// Native Object for this wrapper instance
-        protected unsafe PVMediaItem *m_pItem;
+        protected internal unsafe PVMediaItem *m_pItem;
 
         protected BitmapSource	m_thumbnail;
         protected int			m_ID;

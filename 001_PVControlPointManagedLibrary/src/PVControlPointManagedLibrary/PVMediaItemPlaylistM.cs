@@ -23,7 +23,11 @@ namespace PVControlPointManagedLibrary
       m_pItem = (PVMediaItem*)pPlaylist;
     }
 
-    public PVMediaItemPlaylistM(PVMediaItemPlaylist* pPlaylist) : base((PVMediaItemContainer*)pPlaylist)
+    public PVMediaItemPlaylistM(PVMediaItemPlaylist* pPlaylist) : base((IntPtr)pPlaylist)
+    {
+    }
+
+    public PVMediaItemPlaylistM(IntPtr pPlaylist) : this((PVMediaItemPlaylist*)pPlaylist)
     {
     }
 

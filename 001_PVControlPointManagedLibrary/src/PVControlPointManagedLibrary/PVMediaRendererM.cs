@@ -32,7 +32,10 @@ namespace PVControlPointManagedLibrary
 		/// </summary>
 		private void InnerDispose() 
 		{
-			m_hCallbackDelegate.Free ();
+			if (m_pRenderer != null)
+				PVMediaRenderer.pvmediarendererSetCallback (m_pRenderer, IntPtr.Zero, null);
+			if (m_hCallbackDelegate.IsAllocated)
+				m_hCallbackDelegate.Free ();
 			if (m_pRenderer != null)
 				PVMediaRenderer.pvmediarendererFree (m_pRenderer);
 		}
@@ -90,6 +93,19 @@ namespace PVControlPointManagedLibrary
 
         private PVMediaRendererM()
         {
+        }
+
+        /// <summary>
+        /// Wraps a native renderer found by the control point, taking over the caller's reference,
+        /// and registers for its events; the queue fills from the first RENDERER_UPDATE.
+        /// </summary>
+        public PVMediaRendererM(PVMediaRenderer* pRenderer)
+        {
+            m_pRenderer = pRenderer;
+            m_queue = new PVMediaItemListM();
+            RendererEventCallbackDelegate callback = new RendererEventCallbackDelegate(RendererEventCallback);
+            m_hCallbackDelegate = GCHandle.Alloc(callback);
+            PVMediaRenderer.pvmediarendererSetCallback(pRenderer, Marshal.GetFunctionPointerForDelegate(callback), null);
         }
 
         #endregion

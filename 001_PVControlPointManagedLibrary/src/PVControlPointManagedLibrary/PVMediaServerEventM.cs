@@ -92,7 +92,7 @@ namespace PVControlPointManagedLibrary
                 PVContainerServerResult* pResult = NativeMethods.PVControlPointMediaServerEventGetContainerResult(m_pEvent);
                 if (pResult != null)
                 {
-                    result = new PVContainerServerResultM(pResult);
+                    result = new PVContainerServerResultM((IntPtr)pResult);
                     NativeMethods.PVControlPointContainerServerResultRelease(pResult);
                 }
             }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Threading;
+using MediaItemType = PVControlPointInterop.PVMediaItem.MEDIA_ITEM_TYPE;
 
 namespace PVControlPointManagedLibrary
 {
@@ -358,6 +359,10 @@ namespace PVControlPointManagedLibrary
             set
             {
                 m_server = value;
+                // The lists fetch their items and follow the server's events through it.
+                m_allChildrenList.Server = value;
+                m_containerChildrenList.Server = value;
+                m_nonContainerChildrenList.Server = value;
             }
         }
 
@@ -459,6 +464,18 @@ namespace PVControlPointManagedLibrary
                     base.Dispose(true); // we had to kill this thing, it has an event handler it needs destroyed
                 }
             }
+        }
+
+        /// <summary>
+        /// Wraps a native container with a reference of its own; children the native side already
+        /// holds go into the lists at once. Use GetContainer rather than calling this directly.
+        /// </summary>
+        protected unsafe PVMediaItemContainerM(IntPtr pContainer) : base((PVMediaItem*)pContainer)
+        {
+            m_allChildrenList = new PVLazyLoadedMediaItemListM(m_server, -1);
+            m_containerChildrenList = new PVLazyLoadedMediaItemListM(m_server, -1);
+            m_nonContainerChildrenList = new PVLazyLoadedMediaItemListM(m_server, -1);
+            InitializeListsWithExistingData();
         }
 
         /// <summary>
@@ -589,10 +606,23 @@ namespace PVControlPointManagedLibrary
                     // CreateItem builds the managed item from the native pointer. The temporary
                     // native pointer is then released and is never stored.
                     returnChild = PVMediaItemM.CreateItem(pCItem);
+                    AdoptChild(returnChild);
                     PVMediaItemM.PVMediaItem_Dispose(pCItem);
                 }
             }
             return returnChild;
+        }
+
+        /// <summary>
+        /// A child container follows the events of this container's server.
+        /// </summary>
+        private void AdoptChild(PVMediaItemM child)
+        {
+            PVMediaItemContainerM container = child as PVMediaItemContainerM;
+            if (((object)container != null) && (m_server != null) && (container.m_server != m_server))
+            {
+                container.ParentServer = m_server;
+            }
         }
 
         /// <summary>
@@ -617,6 +647,7 @@ namespace PVControlPointManagedLibrary
                     // The returned wrapper may be shared with other callers, because GetContainer
                     // hands out the registered wrapper for a matching URI.
                     returnContainer = GetContainer(pCItem);
+                    AdoptChild(returnContainer);
                     PVMediaItemM.PVMediaItem_Dispose(pCItem);
                 }
             }

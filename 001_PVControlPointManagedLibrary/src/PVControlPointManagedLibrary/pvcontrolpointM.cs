@@ -18,6 +18,56 @@ namespace PVControlPointManagedLibrary
 
 		public event ControlPointEventHandler ControlPointEvent;
 
+		/// <summary>
+		/// Creates the native control point and registers for its events; discovery starts then.
+		/// </summary>
+		private PVControlPointM()
+		{
+			m_pCP = PVControlPoint.pvcontrolpointNew();
+			ControlPointEventCallbackDelegate callback = new ControlPointEventCallbackDelegate(ControlPointEventCallback);
+			m_hCallbackDelegate = GCHandle.Alloc(callback);
+			PVControlPoint.pvcontrolpointSetCallback(m_pCP, Marshal.GetFunctionPointerForDelegate(callback), null);
+		}
+
+		/// <summary>
+		/// Runs on the native thread and owns pEvent. A found device is wrapped and listed before
+		/// ControlPointEvent is raised; a lost one is raised first, so handlers can still find it,
+		/// then unlisted and released.
+		/// </summary>
+		private bool ControlPointEventCallback(PVControlPointEvent* pEvent, void* pPrivate)
+		{
+			PVControlPointEventM eventM = new PVControlPointEventM(pEvent);
+			CONTROL_POINT_M_EVENT eventType = eventM.EventType;
+			if (eventType == CONTROL_POINT_M_EVENT.SERVER_ADDED)
+				GetServerList().AddServer(new PVMediaServerM(PVControlPointEvent.pvcontrolpointeventGetServer(pEvent)));
+			else if (eventType == CONTROL_POINT_M_EVENT.RENDERER_ADDED)
+				GetRendererList().AddRenderer(new PVMediaRendererM(PVControlPointEvent.pvcontrolpointeventGetRenderer(pEvent)));
+
+			raise_ControlPointEvent(eventM);
+
+			if (eventType == CONTROL_POINT_M_EVENT.SERVER_REMOVED)
+			{
+				PVMediaServerM server = eventM.GetServerForEvent();
+				if (server != null)
+				{
+					GetServerList().RemoveServer(server);
+					server.Dispose();
+				}
+			}
+			else if (eventType == CONTROL_POINT_M_EVENT.RENDERER_REMOVED)
+			{
+				PVMediaRendererM renderer = eventM.GetRendererForEvent();
+				if (renderer != null)
+				{
+					GetRendererList().RemoveRenderer(renderer);
+					renderer.Dispose();
+				}
+			}
+			eventM.Dispose();
+			PVControlPointEvent.pvcontrolpointeventFree(pEvent);
+			return true;
+		}
+
 		protected void raise_ControlPointEvent(PVControlPointEventM value0)
 		{
 			ControlPointEventHandler evnt = ControlPointEvent;
@@ -48,7 +98,8 @@ namespace PVControlPointManagedLibrary
 		{
 			if (gcIsDisposing==false)
 			{
-				m_hCallbackDelegate.Free();
+				if (m_hCallbackDelegate.IsAllocated)
+					m_hCallbackDelegate.Free();
 				if (m_pCP != null)
 				{
 					PVControlPoint.pvcontrolpointFree();
@@ -60,7 +111,8 @@ namespace PVControlPointManagedLibrary
 			}
 			else
 			{
-				m_hCallbackDelegate.Free();
+				if (m_hCallbackDelegate.IsAllocated)
+					m_hCallbackDelegate.Free();
 				if (m_pCP != null)
 				{
 					PVControlPoint.pvcontrolpointFree();

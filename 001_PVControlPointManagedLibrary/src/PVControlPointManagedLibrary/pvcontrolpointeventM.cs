@@ -83,5 +83,26 @@ namespace PVControlPointManagedLibrary
 
 			return pReturn;
 		}
+
+		/// <summary>
+		/// Returns null when the server is not in the managed list, for example once it is removed.
+		/// </summary>
+		public PVMediaServerM GetServerForEvent()
+		{
+			PVMediaServerM pReturn = null;
+
+			PVControlPointEvent* pEvent = m_pEvent;
+			if (pEvent != null)
+			{
+				PVMediaServer* pNativeServer = PVControlPointEvent.pvcontrolpointeventGetServer(pEvent);
+				if (pNativeServer != null)
+				{
+					pReturn = PVControlPointM.GetInstance().GetServerList().FindServer(pNativeServer);
+					PVMediaServer_delete(pNativeServer);
+				}
+			}
+
+			return pReturn;
+		}
 	}
 }

@@ -1,0 +1,38 @@
+using System;
+
+namespace QuikProtect
+{
+    /// <summary>
+    /// One NAS device found by NetDiscovery or LifelineDiscovery. Copies share the NasShares
+    /// array, so shares filled in later show through every copy.
+    /// </summary>
+    public struct NasDeviceStruct
+    {
+        public char[] DeviceName;       // NUL padded from NetDiscovery
+        public uint DeviceIPAddress;    // as IPAddress.Address gives it
+        public string ModelType;
+        public NAS_Shares[] NasShares;  // 16 slots; a null ShareName ends the used ones
+        public uint NicNumber;          // local address (as IPAddress.Address) the device answered on
+    }
+
+    /// <summary>
+    /// A share of a NAS device. Users.NumUsers 0 is an open share, any other count a secured one.
+    /// </summary>
+    public struct NAS_Shares
+    {
+        public char[] ShareName;
+        public ShareUsers Users;
+
+        public struct ShareUsers
+        {
+            public uint NumUsers;
+        }
+    }
+
+    /// <summary>
+    /// A NAS device of a discovery class. No member is used yet.
+    /// </summary>
+    public class NasDeviceClass
+    {
+    }
+}

@@ -1,0 +1,167 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using Microsoft.Win32;
+using QuikProtect;
+using Xunit;
+
+namespace QuikProtect.Tests
+{
+    [CollectionDefinition("CopyEngine", DisableParallelization = true)]
+    public class CopyEngineCollection
+    {
+    }
+
+    /// <summary>
+    /// The window's jobs that go through the copy-engine service, run against the stand-in engine,
+    /// which the program's own service control starts and stops. The registry key is put back and
+    /// the engine stopped after each test.
+    /// </summary>
+    [Collection("CopyEngine")]
+    public class ServiceTests : IDisposable
+    {
+        const string Key = @"SOFTWARE\Pribeza Corp\QuikProtect";
+        readonly Dictionary<string, Tuple<object, RegistryValueKind>> saved;
+        readonly string dir = Path.Combine(Path.GetTempPath(), "qp-" + Guid.NewGuid().ToString("N"));
+        readonly Settings settings = new Settings();
+
+        public ServiceTests()
+        {
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(Key))
+            {
+                if (key != null)
+                {
+                    saved = new Dictionary<string, Tuple<object, RegistryValueKind>>();
+                    foreach (string name in key.GetValueNames())
+                        saved[name] = Tuple.Create(key.GetValue(name), key.GetValueKind(name));
+                }
+            }
+            Directory.CreateDirectory(Path.Combine(dir, "src", "sub"));
+            File.WriteAllText(Path.Combine(dir, "src", "a.txt"), "first");
+            File.WriteAllText(Path.Combine(dir, "src", "sub", "b.txt"), "second");
+            File.WriteAllText(Path.Combine(dir, "source.qp"), Path.Combine(dir, "src") + "\n");
+            settings.LoadRegOptions();
+            settings.enableQuikProtect();
+            Assert.True(WaitFor(() => settings.getServiceStatus() == "running"));
+        }
+
+        public void Dispose()
+        {
+            settings.disableQuikProtect();
+            Registry.LocalMachine.DeleteSubKeyTree(saved == null ? @"SOFTWARE\Pribeza Corp" : Key, false);
+            if (saved != null)
+            {
+                using (RegistryKey key = Registry.LocalMachine.CreateSubKey(Key))
+                {
+                    foreach (KeyValuePair<string, Tuple<object, RegistryValueKind>> value in saved)
+                        key.SetValue(value.Key, value.Value.Item1, value.Value.Item2);
+                    key.Flush();
+                }
+            }
+            Directory.Delete(dir, true);
+        }
+
+        static bool WaitFor(Func<bool> condition)
+        {
+            for (int i = 0; i < 100 && !condition(); i++)
+                Thread.Sleep(100);
+            return condition();
+        }
+
+        /// <summary>
+        /// Points the settings at the test folders and saves them, as Finish does.
+        /// </summary>
+        void SaveTarget()
+        {
+            settings.TargetPath = Path.Combine(dir, "target");
+            settings.SourceFile = Path.Combine(dir, "source.qp");
+            Assert.True(settings.SaveRegOptions());
+        }
+
+        /// <summary>
+        /// Runs a copy as the tray's Copy Now and Re-copy All do, and waits for its completion.
+        /// </summary>
+        string RunOnce(uint recopyAll)
+        {
+            settings.RecopyAll = recopyAll;
+            settings.RunOnce = 1;
+            settings.startRunOnce();
+            string reply = string.Empty;
+            Assert.True(WaitFor(() => (reply = settings.sendServiceCommand("GetLastCopyError")).Contains("status = 1")));
+            settings.sendServiceCommand("ClearLastCopyError");
+            return reply;
+        }
+
+        string Copied(string name)
+        {
+            return Path.Combine(dir, "target", (Path.Combine(dir, "src") + "/" + name).TrimStart('/'));
+        }
+
+        [Fact]
+        public void FinishSavesTheSettingsIntoTheRegistry()
+        {
+            settings.TargetPath = Path.Combine(dir, "target");
+            settings.MaxRevisions = 7;
+            settings.CheckEveryXmin = 120;
+            settings.TargetPassword = "secret";
+            Assert.True(settings.SaveRegOptions());
+
+            Settings loaded = new Settings();
+            loaded.LoadRegOptions();
+            Assert.Equal(Path.Combine(dir, "target"), loaded.TargetPath);
+            Assert.Equal(7u, loaded.MaxRevisions);
+            Assert.Equal(120u, loaded.CheckEveryXmin);
+            Assert.Equal("secret", loaded.TargetPassword);
+        }
+
+        [Fact]
+        public void CopyNowCopiesTheChosenFoldersAndReportsCompletion()
+        {
+            SaveTarget();
+            string reply = RunOnce(0);
+
+            Assert.Contains("<*>", reply);
+            Assert.Equal("first", File.ReadAllText(Copied("a.txt")));
+            Assert.Equal("second", File.ReadAllText(Copied("sub/b.txt")));
+            Assert.Equal(0u, settings.RunOnce);
+        }
+
+        [Fact]
+        public void ReCopyAllCopiesUnchangedFilesAgain()
+        {
+            SaveTarget();
+            RunOnce(0);
+            // Same size and time as the source, so only a full re-copy replaces it.
+            File.WriteAllText(Copied("a.txt"), "FIRST");
+            File.SetLastWriteTimeUtc(Copied("a.txt"), File.GetLastWriteTimeUtc(Path.Combine(dir, "src", "a.txt")));
+
+            RunOnce(0);
+            Assert.Equal("FIRST", File.ReadAllText(Copied("a.txt")));
+            RunOnce(1);
+            Assert.Equal("first", File.ReadAllText(Copied("a.txt")));
+        }
+
+        [Fact]
+        public void PauseAndUnpauseChangeThePauseState()
+        {
+            Assert.Contains("S_OK", settings.sendServiceCommand("PauseCopyEngine"));
+            Assert.Equal("Pause=1", settings.sendServiceCommand("GetPauseState"));
+            Assert.Contains("S_OK", settings.sendServiceCommand("UnPauseCopyEngine"));
+            Assert.Equal("Pause=0", settings.sendServiceCommand("GetPauseState"));
+        }
+
+        [Fact]
+        public void DisableAndEnableStopAndStartTheService()
+        {
+            Assert.True(settings.disableQuikProtect());
+            Assert.Equal("stopped", settings.getServiceStatus());
+            Assert.StartsWith("false", settings.sendServiceCommand("GetPauseState"));
+
+            settings.LoadRegOptions();
+            settings.enableQuikProtect();
+            Assert.True(WaitFor(() => settings.getServiceStatus() == "running"));
+            Assert.Equal("Pause=0", settings.sendServiceCommand("GetPauseState"));
+        }
+    }
+}
