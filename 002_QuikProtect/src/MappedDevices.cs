@@ -56,7 +56,10 @@ namespace QuikProtect
                     foreach (MappedDrive listed in myMappedDrives)
                     {
                         if (listed.serverName.ToLower() == parts[0].ToLower())
-                        { myDrive = listed; }
+                        {
+                            myDrive = listed;
+                            break;
+                        }
                     }
 
                     if (myDrive.shares == null)

@@ -30,7 +30,7 @@ namespace QuikProtect
     }
 
     /// <summary>
-    /// A NAS device of a discovery class. No member is used yet.
+    /// A NAS device of a discovery class; BackUpLocationTree keeps an unused field of this type.
     /// </summary>
     public class NasDeviceClass
     {

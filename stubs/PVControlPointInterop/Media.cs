@@ -246,7 +246,7 @@ namespace PVControlPointInterop
 						dst.Write(buffer, 0, n);
 						if (SendProgress)
 							Send(ITEM_UPLOAD_PROGRESS, new Result { RequestID = r.ID, Num = 1, Size = 1 }, (uint)(dst.Length * 100 / src.Length));
-						Worker.Queue(r.ID, r.Priority, step);
+						Worker.Queue(r.ID, r.Priority, step, 0);
 						return;
 					}
 					src?.Dispose();

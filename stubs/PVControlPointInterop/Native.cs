@@ -125,9 +125,6 @@ namespace PVControlPointInterop
 		}
 	}
 
-	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe delegate bool EventCallback(void* pEvent, void* pPrivate);
-
 	/// <summary>
 	/// One event of the control point, a server or a renderer: Type is the number the managed
 	/// side reads, Subject the server or renderer, Result what a server request gave.
@@ -142,7 +139,8 @@ namespace PVControlPointInterop
 
 	/// <summary>
 	/// The thread of the native layer: it runs queued jobs by priority (lower first, then in
-	/// order), sends every event and looks for servers once a second when idle.
+	/// order), sends every event and looks for servers once a second when idle. A job asked for
+	/// by a call waits a moment, so its answer comes after the call has returned, as over a network.
 	/// </summary>
 	internal static class Worker
 	{
@@ -150,6 +148,7 @@ namespace PVControlPointInterop
 		{
 			public int RequestID, Priority;
 			public long Seq;
+			public DateTime Due;
 			public Action Run;
 		}
 
@@ -163,11 +162,11 @@ namespace PVControlPointInterop
 			return Interlocked.Increment(ref s_lastID);
 		}
 
-		public static void Queue(int requestID, int priority, Action run)
+		public static void Queue(int requestID, int priority, Action run, int delay = 50)
 		{
 			lock (H.Sync)
 			{
-				s_jobs.Add(new Job { RequestID = requestID, Priority = priority, Seq = s_seq++, Run = run });
+				s_jobs.Add(new Job { RequestID = requestID, Priority = priority, Seq = s_seq++, Due = DateTime.Now.AddMilliseconds(delay), Run = run });
 				Monitor.Pulse(H.Sync);
 			}
 		}
@@ -203,20 +202,23 @@ namespace PVControlPointInterop
 
 		private static void Loop()
 		{
-			DateTime nextScan = DateTime.MinValue;
+			// Devices answer a moment after the search starts, once the caller has subscribed.
+			DateTime nextScan = DateTime.Now.AddMilliseconds(500);
 			while (true)
 			{
-				Job job = null;
+				Job job;
 				lock (H.Sync)
 				{
-					if (s_jobs.Count == 0 && DateTime.Now < nextScan)
-						Monitor.Wait(H.Sync, 500);
 					if (s_thread != Thread.CurrentThread)
 						return;
-					if (s_jobs.Count > 0)
+					DateTime now = DateTime.Now;
+					job = s_jobs.Where(j => j.Due <= now).OrderBy(j => j.Priority).ThenBy(j => j.Seq).FirstOrDefault();
+					s_jobs.Remove(job);
+					if (job == null && now < nextScan)
 					{
-						job = s_jobs.OrderBy(j => j.Priority).ThenBy(j => j.Seq).First();
-						s_jobs.Remove(job);
+						DateTime until = s_jobs.Select(j => j.Due).Concat(new[] { nextScan }).Min();
+						Monitor.Wait(H.Sync, Math.Max(1, (int)(until - now).TotalMilliseconds));
+						continue;
 					}
 				}
 				try
@@ -245,7 +247,7 @@ namespace PVControlPointInterop
 			if (callback == IntPtr.Zero)
 				return;
 			void* p = H.Out(ev);
-			if (!Marshal.GetDelegateForFunctionPointer<EventCallback>(callback)(p, null))
+			if (((delegate* unmanaged[Stdcall]<void*, void*, byte>)callback)(p, null) == 0)
 				H.Release(p);
 		}
 	}
@@ -310,7 +312,7 @@ namespace PVControlPointInterop
 	/// </summary>
 	internal class ControlPoint : NObj
 	{
-		public const int RENDERER_ADDED = 0, RENDERER_REMOVED = 1, SERVER_ADDED = 2, SERVER_REMOVED = 3;
+		public const int RENDERER_ADDED = 0, SERVER_ADDED = 2, SERVER_REMOVED = 3;
 		public static ControlPoint Instance;
 		public IntPtr Callback;
 		public readonly Dictionary<string, Server> Servers = new Dictionary<string, Server>();
@@ -365,7 +367,7 @@ namespace PVControlPointInterop
 		public const int RENDERER_PLAY = 0, RENDERER_UPDATE = 3;
 		public string Name, UniqueID;
 		public IntPtr Callback;
-		public bool SendProgress, Playing;
+		public bool SendProgress, Playing;   // nothing plays here, so no progress is sent
 		public readonly List<Item> Queue = new List<Item>();
 
 		/// <summary>

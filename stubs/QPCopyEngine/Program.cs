@@ -23,7 +23,7 @@ namespace QPCopyEngine
         const string subKey = @"SOFTWARE\Pribeza Corp\QuikProtect";
         static readonly object sync = new object();
         static bool paused = false;
-        static Thread copyThread = null;
+        static bool copying = false;
         static string currentFile = null;
         // A progress text (status 0) gives way to the next one. Errors and completions (status 1)
         // wait in order until the window clears them.
@@ -34,7 +34,10 @@ namespace QPCopyEngine
         static void Main(string[] args)
         {
             upnpDevices = args;
-            UdpClient udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, 27809));
+            UdpClient udp = new UdpClient();
+            // Mono shares a UDP port between sockets unless told not to; a second engine must fail.
+            udp.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, false);
+            udp.Client.Bind(new IPEndPoint(IPAddress.Loopback, 27809));
             // Written once the port listens; the ServiceController stand-in reads it as Running.
             File.WriteAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "QPCopyEngine.pid"),
                 Process.GetCurrentProcess().Id.ToString());
@@ -140,15 +143,18 @@ namespace QPCopyEngine
         static string Reset()
         {
             paused = false;
-            if (Convert.ToUInt32(ReadValue("RunOnce")) == 1 && (copyThread == null || !copyThread.IsAlive))
+            lock (sync)
             {
-                string target = Convert.ToString(ReadValue("TargetPath"));
-                string sourceFile = Convert.ToString(ReadValue("SourceFile"));
-                bool all = Convert.ToUInt32(ReadValue("RecopyAll")) == 1;
-                copyThread = new Thread(() => CopyFolders(target, sourceFile, all));
-                copyThread.IsBackground = true;
-                copyThread.Start();
+                if (copying || Convert.ToUInt32(ReadValue("RunOnce")) != 1)
+                    return "S_OK";
+                copying = true;
             }
+            string target = Convert.ToString(ReadValue("TargetPath"));
+            string sourceFile = Convert.ToString(ReadValue("SourceFile"));
+            bool all = Convert.ToUInt32(ReadValue("RecopyAll")) == 1;
+            Thread copyThread = new Thread(() => CopyFolders(target, sourceFile, all));
+            copyThread.IsBackground = true;
+            copyThread.Start();
             return "S_OK";
         }
 
@@ -160,6 +166,7 @@ namespace QPCopyEngine
         static void CopyFolders(string target, string sourceFile, bool all)
         {
             int copied = 0;
+            string result;
             try
             {
                 foreach (string folder in File.ReadAllLines(sourceFile, Encoding.UTF8))
@@ -203,20 +210,20 @@ namespace QPCopyEngine
                         }
                     }
                 }
-                Report(copied + " files copied to " + target + "<*>");
+                result = copied + " files copied to " + target + "<*>";
             }
             catch (Exception e)
             {
-                Report(e.Message);
+                result = e.Message;
             }
-            finally
+            // RunOnce is cleared before the end is told, so a run asked for after it stands.
+            WriteValue("RunOnce", 0, RegistryValueKind.DWord);
+            lock (sync)
             {
-                lock (sync)
-                {
-                    currentFile = null;
-                    progress = null;
-                }
-                WriteValue("RunOnce", 0, RegistryValueKind.DWord);
+                currentFile = null;
+                progress = null;
+                copying = false;
+                messages.Enqueue(result);
             }
         }
 

@@ -1,5 +1,6 @@
 // Stand-in for the members of System.Management (WMI) that QuikProtect calls, which Mono does not
-// implement: Win32_Service.Name='QPCopyEngine' and its ChangeStartMode (Settings.cs), and the
+// implement: Win32_Service.Name='QPCopyEngine' with its ChangeStartMode (Settings.cs) and Change
+// (the log-on account, userCreditials.cs), and the
 // Win32_DiskDrive -> Win32_DiskPartition -> Win32_LogicalDisk walk of BackUpLocationTree.getExtdrives,
 // answered from this machine's /sys/block and /proc/mounts.
 using System.Collections;
@@ -50,6 +51,12 @@ namespace System.Management
 
         public object InvokeMethod(string methodName, object[] args)
         {
+            if (methodName == "Change")
+            {
+                // Change(..., StartName, StartPassword): the log-on account is kept beside the program.
+                File.WriteAllText(System.IO.Path.Combine(ServiceController.Folder, "QPCopyEngine.account"), args[6].ToString());
+                return 0u;
+            }
             if (methodName != "ChangeStartMode")
                 throw new ManagementException("Method not found");
             // WMI takes "Automatic" and reads back "Auto".

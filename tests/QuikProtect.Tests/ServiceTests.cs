@@ -1,7 +1,11 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
+using System.Windows.Forms;
 using Microsoft.Win32;
 using QuikProtect;
 using Xunit;
@@ -93,6 +97,16 @@ namespace QuikProtect.Tests
             return reply;
         }
 
+        static object Call(object target, string method, params object[] args)
+        {
+            return target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
+        }
+
+        static object Get(object target, string field)
+        {
+            return target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
+        }
+
         string Copied(string name)
         {
             return Path.Combine(dir, "target", (Path.Combine(dir, "src") + "/" + name).TrimStart('/'));
@@ -162,6 +176,60 @@ namespace QuikProtect.Tests
             settings.enableQuikProtect();
             Assert.True(WaitFor(() => settings.getServiceStatus() == "running"));
             Assert.Equal("Pause=0", settings.sendServiceCommand("GetPauseState"));
+        }
+
+        [Fact]
+        public void CloseWithUnsavedChangesOffersToSaveThem()
+        {
+            // The window loads these; its network scan asks this machine only. A source file path
+            // with a backslash before its name is what the window's settings expect.
+            settings.TargetPath = Path.Combine(dir, "target");
+            settings.SourceFile = Path.Combine(dir, "settings") + @"\source.qp";
+            Directory.CreateDirectory(Path.Combine(dir, "settings"));
+            File.WriteAllText(settings.SourceFile, Path.Combine(dir, "src") + "\n");
+            Assert.True(settings.SaveRegOptions());
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(Key))
+                key.SetValue("DiscoveryAddress", "127.0.0.1");
+
+            frmMain form = new frmMain(FormWindowState.Minimized, false);
+            System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer { Interval = 100 };
+            try
+            {
+                Call(form, "frmMain_Load", null, EventArgs.Empty);
+                Button close = (Button)Get(form, "btnClose");
+                Call(form, "lblBackupSummary_Click", close, EventArgs.Empty);
+                ((RadioButton)Get(form, "radSaveRevisions")).Checked = true;
+                ComboBox revisions = (ComboBox)Get(form, "drpMaxRevisions");
+                revisions.SelectedIndex = revisions.Items.Count - 1;
+
+                // Answers the box that Close shows with Yes, so the changes are saved.
+                string offered = null;
+                answer.Tick += (s, e) =>
+                {
+                    foreach (Form box in new ArrayList(Application.OpenForms))
+                    {
+                        if (box.Modal)
+                        {
+                            offered = box.Text;
+                            box.DialogResult = DialogResult.Yes;
+                        }
+                    }
+                };
+                answer.Start();
+                Call(form, "btnClose_Click", close, EventArgs.Empty);
+
+                Assert.Equal(QuikProtect.Properties.Resources.TextCloseQuikProtect, offered);
+                Settings loaded = new Settings();
+                loaded.LoadRegOptions();
+                Assert.Equal(Convert.ToUInt32(revisions.SelectedItem), loaded.MaxRevisions);
+            }
+            finally
+            {
+                answer.Dispose();
+                ((TcpListener)Get(form, "serverSocket")).Stop();
+                ((Thread)Get(form, "MaximizeWindow")).Abort();
+                form.Dispose();
+            }
         }
     }
 }
