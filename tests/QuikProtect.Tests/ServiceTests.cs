@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
@@ -230,6 +231,21 @@ namespace QuikProtect.Tests
                 ((Thread)Get(form, "MaximizeWindow")).Abort();
                 form.Dispose();
             }
+        }
+
+        [Fact]
+        public void CredentialsDialogMarksTheSecureInstallAndRestartsTheService()
+        {
+            settings.SecureInstalled = 0;
+            userCreditials dialog = new userCreditials();
+            dialog.Shown += (s, e) =>
+            {
+                dialog.Controls.OfType<TextBox>().Last().Text = "secret";
+                dialog.Controls.OfType<Button>().First().PerformClick();
+            };
+            Assert.Equal(DialogResult.OK, dialog.ShowDialog());
+            Assert.Equal(1u, new Settings().SecureInstalled);
+            Assert.Equal("running", settings.getServiceStatus());
         }
     }
 }
