@@ -498,12 +498,13 @@ namespace QuikProtect
                     }
                 } // while(true) -- go back to listening.
             }
-            catch (Exception)
+            catch (Exception e)
             {
-                // ResetAbort only succeeds when the exception is a ThreadAbortException on this
-                // thread; for any other exception the thread simply ends, and the listener is not
-                // restarted.
-                Thread.ResetAbort();                
+                // ResetAbort applies only to a ThreadAbortException on this thread (it throws for
+                // any other); for any other exception the thread simply ends, and the listener is
+                // not restarted.
+                if (e is ThreadAbortException)
+                    Thread.ResetAbort();                
             }
         }
 
