@@ -26,9 +26,10 @@ namespace QuikProtect.Tests
             Exception error = null;
             Thread ui = new Thread(() =>
             {
+                frmMain form = null;
                 try
                 {
-                    frmMain form = new frmMain(FormWindowState.Normal, false);
+                    form = new frmMain(FormWindowState.Normal, false);
                     form.Show();
                     Application.DoEvents();
                     shown.Add(FrontView(form));
@@ -43,6 +44,15 @@ namespace QuikProtect.Tests
                 catch (Exception ex)
                 {
                     error = ex;
+                }
+                finally
+                {
+                    // The window's timers and its single-instance listener end with it.
+                    if (form != null)
+                    {
+                        ((System.Net.Sockets.TcpListener)typeof(frmMain).GetField("serverSocket", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).Stop();
+                        form.Dispose();
+                    }
                 }
             });
             ui.IsBackground = true;
