@@ -72,7 +72,7 @@ namespace QuikProtect.Tests
             Thread splashThread = new Thread(() => splash.ShowDialog());
             splashThread.SetApartmentState(ApartmentState.STA);
             splashThread.Start();
-            for (int i = 0; i < 100 && !splash.Visible; i++)
+            for (int i = 0; i < 100 && Application.OpenForms["SplashScreen"] == null; i++)
                 Thread.Sleep(50);
 
             splash.loadstatus("loading");
