@@ -67,16 +67,11 @@ namespace QuikProtect
                     device.NasShares = new NAS_Shares[16];
 
                     ArrayList shares = new ArrayList();
+                    NAS_Shares share;
                     foreach (string entry in ((string)fields["shares"]).Split(','))
                     {
-                        int colon = entry.LastIndexOf(':');
-                        if (colon > 0 && shares.Count < 16)
-                        {
-                            NAS_Shares share = new NAS_Shares();
-                            share.ShareName = entry.Substring(0, colon).ToCharArray();
-                            share.Users.NumUsers = Convert.ToUInt32(entry.Substring(colon + 1));
-                            shares.Add(share);
-                        }
+                        if (shares.Count < 16 && NAS_Shares.TryParse(entry, out share))
+                        { shares.Add(share); }
                     }
                     this.deviceShares[device.DeviceIPAddress] = shares;
                     this.upnpDiscoveredDevice.Add(device);

@@ -27,6 +27,20 @@ namespace QuikProtect
         {
             public uint NumUsers;
         }
+
+        /// <summary>
+        /// Reads a "name:users" entry, split at its last ':'; false when it holds no name.
+        /// </summary>
+        internal static bool TryParse(string entry, out NAS_Shares share)
+        {
+            share = new NAS_Shares();
+            int colon = entry.LastIndexOf(':');
+            if (colon <= 0)
+                return false;
+            share.ShareName = entry.Substring(0, colon).ToCharArray();
+            share.Users.NumUsers = Convert.ToUInt32(entry.Substring(colon + 1));
+            return true;
+        }
     }
 
     /// <summary>

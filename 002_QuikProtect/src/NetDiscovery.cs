@@ -123,13 +123,12 @@ namespace QuikProtect
                     { return; }
 
                     int slot = 0;
+                    NAS_Shares share;
                     for (int i = 1; i < reply.Length && slot < device.NasShares.Length; i++)
                     {
-                        int colon = reply[i].LastIndexOf(':');
-                        if (colon > 0)
+                        if (NAS_Shares.TryParse(reply[i], out share))
                         {
-                            device.NasShares[slot].ShareName = reply[i].Substring(0, colon).ToCharArray();
-                            device.NasShares[slot].Users.NumUsers = Convert.ToUInt32(reply[i].Substring(colon + 1));
+                            device.NasShares[slot] = share;
                             slot++;
                         }
                     }
