@@ -279,7 +279,7 @@ namespace MiriNex
                             {
                                 // if there was no last selected dest server, at least set it to something if available
                                 string lastSelected = m_lastSelectedDestServerId;
-                                this.destCombobox.SelectedIndex = 0;
+                                this.destCombobox.SelectedIndex = 1;
                                 m_lastSelectedDestServerId = lastSelected;
                             }
                         }));

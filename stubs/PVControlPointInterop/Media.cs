@@ -117,7 +117,15 @@ namespace PVControlPointInterop
 				List<Item> items = null;
 				try
 				{
-					items = List(folder, childType, sort);
+					if (File.Exists(folder))
+					{
+						// a playlist lists its entries
+						Item playlist = Item.FromPath(this, folder);
+						playlist.Load();
+						items = playlist.Of(childType);
+					}
+					else
+						items = List(folder, childType, sort);
 				}
 				catch (Exception e)
 				{
@@ -236,7 +244,11 @@ namespace PVControlPointInterop
 					if (alive && src == null)
 					{
 						src = File.OpenRead(item.Path);
-						dst = new FileStream(System.IO.Path.Combine(Path, System.IO.Path.GetFileName(item.Path)), FileMode.CreateNew);
+						// each upload is a new object: a name already taken gets a free one beside it
+						string name = System.IO.Path.Combine(Path, System.IO.Path.GetFileName(item.Path));
+						for (int i = 2; File.Exists(name); i++)
+							name = System.IO.Path.Combine(Path, System.IO.Path.GetFileNameWithoutExtension(item.Path) + " (" + i + ")" + System.IO.Path.GetExtension(item.Path));
+						dst = new FileStream(name, FileMode.CreateNew);
 						target = dst.Name;
 					}
 					byte[] buffer = new byte[1 << 18];

@@ -381,6 +381,7 @@ namespace PVControlPointInterop
 			{
 				if (!edit(Queue))
 					return false;
+				Playing &= Queue.Count > 0;   // an emptied queue stops the renderer
 				start = autoStart && !Playing && Queue.Count > 0;
 				Playing |= start;
 			}
