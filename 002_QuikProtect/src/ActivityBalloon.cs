@@ -328,8 +328,15 @@ namespace QuikProtect
 			{
 				// Capture is released first so that the caption hit sent next makes Windows run
 				// its own move loop, as if the missing title bar were dragged.
-				ReleaseCapture();
-				SendMessage(this.Handle, WM_NCLBUTTONDOWN, HT_CAPTION, 0);
+				try
+				{
+					ReleaseCapture();
+					SendMessage(this.Handle, WM_NCLBUTTONDOWN, HT_CAPTION, 0);
+				}
+				catch (TypeLoadException)
+				{
+					MoveLoop.Run(this);
+				}
 			}
 		}
 

@@ -100,7 +100,7 @@ namespace QuikProtect
         {
             string result = "false";
             Process currentProcess = Process.GetCurrentProcess();
-            Process[] processes = Process.GetProcesses();
+            Process[] processes = Process.GetProcessesByName(currentProcess.ProcessName);
 
             foreach (Process process in processes)
             {

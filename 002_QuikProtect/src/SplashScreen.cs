@@ -6,12 +6,16 @@ namespace QuikProtect
 {
     /// <summary>
     /// Start-up window that shows what is being loaded. It runs on its own thread, so loadstatus
-    /// and closeMe pass themselves to that thread when called from another one.
+    /// and closeMe pass themselves to that thread when called from another one, or leave their
+    /// work to OnLoad while it has not loaded yet.
     /// </summary>
     public class SplashScreen : System.Windows.Forms.Form
     {
         private System.Windows.Forms.Label lblStatus;
+        private readonly object sync = new object();
         private volatile bool closed = false;
+        private bool loaded = false;
+        private string status;
 
         private delegate void CloseThisForm();
         private delegate void SetTextCallback(string text);
@@ -34,8 +38,18 @@ namespace QuikProtect
 
         public void loadstatus(string status)
         {
-            if (this.closed)
-                return;
+            // Until the window has loaded on its own thread, no control may be touched from here:
+            // the text waits for OnLoad.
+            lock (this.sync)
+            {
+                if (this.closed)
+                    return;
+                if (!this.loaded)
+                {
+                    this.status = status;
+                    return;
+                }
+            }
             if (this.InvokeRequired)
             {
                 SetTextCallback d = new SetTextCallback(this.loadstatus);
@@ -50,8 +64,17 @@ namespace QuikProtect
 
         public void closeMe()
         {
-            if (this.closed)
-                return;
+            lock (this.sync)
+            {
+                if (this.closed)
+                    return;
+                if (!this.loaded)
+                {
+                    // OnLoad then closes it.
+                    this.closed = true;
+                    return;
+                }
+            }
             if (this.InvokeRequired)
             {
                 CloseThisForm closeMyForm = new CloseThisForm(this.closeMe);
@@ -60,17 +83,20 @@ namespace QuikProtect
             else
             {
                 this.closed = true;
-                // Before it is shown there is no window yet; OnLoad then closes it.
-                if (this.IsHandleCreated)
-                    this.Close();
+                this.Close();
             }
         }
 
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            if (this.closed)
-                this.Close();
+            lock (this.sync)
+            {
+                this.loaded = true;
+                this.lblStatus.Text = this.status;
+                if (this.closed)
+                    this.Close();
+            }
         }
     }
 }

@@ -400,8 +400,15 @@ namespace QuikProtect
 
             if (e.Button == System.Windows.Forms.MouseButtons.Left)
             {
-                ReleaseCapture();
-                SendMessage(this.Handle, WM_NCLBUTTONDOWN, HT_CAPTION, 0);
+                try
+                {
+                    ReleaseCapture();
+                    SendMessage(this.Handle, WM_NCLBUTTONDOWN, HT_CAPTION, 0);
+                }
+                catch (TypeLoadException)
+                {
+                    MoveLoop.Run(this);
+                }
             }
         }
 

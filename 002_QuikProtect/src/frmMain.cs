@@ -330,6 +330,11 @@ namespace QuikProtect
             // after it.
             InitializeComponent();
 
+            // Mono never draws a drop-down menu's background image, nor its own background when
+            // one is set, so the tray menus would show black; there they keep their plain look.
+            if (Type.GetType("Mono.Runtime") != null)
+                contextMenuStrip1.BackgroundImage = contextMenuStrip2.BackgroundImage = null;
+
             // Set window state.
             this.WindowState = windowState;
 
@@ -431,7 +436,8 @@ namespace QuikProtect
 
         /// <summary>
         /// Runs on the splash thread. If that thread is aborted while the dialog is shown,
-        /// ResetAbort cancels the abort so the exception does not propagate further.
+        /// ResetAbort cancels the abort so the exception does not propagate further; any other
+        /// exception just ends the splash thread.
         /// </summary>
         private void ShowSplash()
         {
@@ -439,9 +445,10 @@ namespace QuikProtect
             {
                 this.mySplash.ShowDialog();
             }
-            catch (Exception)
+            catch (Exception e)
             {
-                Thread.ResetAbort();                
+                if (e is ThreadAbortException)
+                    Thread.ResetAbort();                
             }
         }
         

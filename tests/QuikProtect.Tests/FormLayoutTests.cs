@@ -19,10 +19,54 @@ namespace QuikProtect.Tests
         [Fact]
         public void MainWindowOpensOnHomeAndNavLabelsSwitchViewsInsideTheWindow()
         {
+            List<string> shown = new List<string>();
+            OnWindow(form =>
+            {
+                shown.Add(FrontView(form));
+                foreach (string nav in new[] { "lblBackUpWhatBtn", "lblBackUpWhereBtn", "lblBackupWhenBtn", "lblAdvSettingsBtn", "lblBackUpSummaryBtn" })
+                {
+                    Click(form, nav);
+                    shown.Add(FrontView(form));
+                }
+            });
+            Assert.Equal(new[] { "pnlHomePage", "pnlBackUpWhatMain", "pnlBackUpWhereMain", "pnlBackUpWhenMain", "pnlBackupOptions", "pnlBackupSummary" }, shown);
+        }
+
+        [Fact]
+        public void TopBarDragKeepsTheWindowAndHelpOpensTheViewsPage()
+        {
+            OnWindow(form =>
+            {
+                // No button is held here, so the move loop ends at once where user32 is missing.
+                Handler(form, "moveForm_Event", new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0));
+                Click(form, "lblBackUpWhereBtn");
+                // Help pages lie beside the program, here the test's folder rather than the test host's.
+                typeof(frmMain).GetField("sApplicationPath", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/'));
+                Handler(form, "btnHelp_Click", EventArgs.Empty);
+                Form browser = null;
+                Assert.True(SpinWait.SpinUntil(() => (browser = Application.OpenForms.OfType<Browser>().FirstOrDefault()) != null, 10000));
+                // Mono's WebBrowser has no engine here, so the page it was given cannot be read back.
+                browser.Invoke(new Action(browser.Close));
+            });
+        }
+
+        static void Click(frmMain form, string control)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form.Controls.Find(control, true).Single(), new object[] { EventArgs.Empty });
+            Application.DoEvents();
+        }
+
+        static void Handler(frmMain form, string name, EventArgs e)
+        {
+            typeof(frmMain).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { form, e });
+        }
+
+        // Shows the main window on a thread of its own, runs the job there and ends the window.
+        static void OnWindow(Action<frmMain> job)
+        {
             // The window's network scan asks this machine only.
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Pribeza Corp\QuikProtect"))
                 key.SetValue("DiscoveryAddress", "127.0.0.1");
-            List<string> shown = new List<string>();
             Exception error = null;
             Thread ui = new Thread(() =>
             {
@@ -32,14 +76,7 @@ namespace QuikProtect.Tests
                     form = new frmMain(FormWindowState.Normal, false);
                     form.Show();
                     Application.DoEvents();
-                    shown.Add(FrontView(form));
-                    MethodInfo onClick = typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance);
-                    foreach (string nav in new[] { "lblBackUpWhatBtn", "lblBackUpWhereBtn", "lblBackupWhenBtn", "lblAdvSettingsBtn", "lblBackUpSummaryBtn" })
-                    {
-                        onClick.Invoke(form.Controls.Find(nav, true).Single(), new object[] { EventArgs.Empty });
-                        Application.DoEvents();
-                        shown.Add(FrontView(form));
-                    }
+                    job(form);
                 }
                 catch (Exception ex)
                 {
@@ -60,7 +97,6 @@ namespace QuikProtect.Tests
             ui.Start();
             Assert.True(ui.Join(60000));
             Assert.Null(error);
-            Assert.Equal(new[] { "pnlHomePage", "pnlBackUpWhatMain", "pnlBackUpWhereMain", "pnlBackUpWhenMain", "pnlBackupOptions", "pnlBackupSummary" }, shown);
         }
 
         // The visible view panel in front, suffixed when it does not lie inside the 710x460 client area.
