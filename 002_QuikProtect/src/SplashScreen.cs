@@ -5,15 +5,17 @@ using System.Windows.Forms;
 namespace QuikProtect
 {
     /// <summary>
-    /// Start-up window that shows what is being loaded. It runs on its own thread, so loadstatus
-    /// and closeMe pass themselves to that thread when called from another one, or leave their
-    /// work to OnLoad while it has not loaded yet.
+    /// Start-up window that shows what is being loaded. It runs on its own thread (frmMain.ShowSplash),
+    /// which disposes it once the dialog has ended, whether closed or failed: Mono's X11 driver can
+    /// throw out of the dialog's message loop. So loadstatus only posts its text to that thread, or
+    /// leaves it to OnLoad while the window has not loaded yet, and closeMe waits for the disposal.
     /// </summary>
     public class SplashScreen : System.Windows.Forms.Form
     {
         private System.Windows.Forms.Label lblStatus;
         private readonly object sync = new object();
         private volatile bool closed = false;
+        private volatile bool ended = false;
         private bool loaded = false;
         private string status;
 
@@ -49,41 +51,40 @@ namespace QuikProtect
                     this.status = status;
                     return;
                 }
+                if (this.InvokeRequired)
+                {
+                    this.BeginInvoke(new SetTextCallback(this.loadstatus), new object[] { status });
+                    return;
+                }
             }
-            if (this.InvokeRequired)
-            {
-                SetTextCallback d = new SetTextCallback(this.loadstatus);
-                this.Invoke(d, new object[] { status });
-            }
-            else
-            {
-                this.lblStatus.Text = status;
-                this.lblStatus.Refresh();
-            }
+            this.lblStatus.Text = status;
+            this.lblStatus.Refresh();
         }
 
         public void closeMe()
         {
             lock (this.sync)
             {
-                if (this.closed)
-                    return;
-                if (!this.loaded)
-                {
-                    // OnLoad then closes it.
-                    this.closed = true;
-                    return;
-                }
-            }
-            if (this.InvokeRequired)
-            {
-                CloseThisForm closeMyForm = new CloseThisForm(this.closeMe);
-                this.Invoke(closeMyForm, new object[] { });
-            }
-            else
-            {
+                // Before OnLoad has run, OnLoad closes it.
+                if (!this.closed && this.loaded)
+                    this.BeginInvoke(new CloseThisForm(this.Close));
                 this.closed = true;
-                this.Close();
+            }
+            while (!this.ended)
+                System.Threading.Thread.Sleep(10);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            lock (this.sync)
+                this.closed = true;
+            try
+            {
+                base.Dispose(disposing);
+            }
+            finally
+            {
+                this.ended = true;
             }
         }
 

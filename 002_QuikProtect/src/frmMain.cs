@@ -435,7 +435,9 @@ namespace QuikProtect
         SplashScreen mySplash = new SplashScreen();
 
         /// <summary>
-        /// Runs on the splash thread. If that thread is aborted while the dialog is shown,
+        /// Runs on the splash thread. However the dialog ends, closed, aborted, or failed in Mono's
+        /// X11 driver, the splash is disposed here on its own thread, so its window leaves the screen
+        /// and closeMe stops waiting. If that thread is aborted while the dialog is shown,
         /// ResetAbort cancels the abort so the exception does not propagate further; any other
         /// exception just ends the splash thread.
         /// </summary>
@@ -443,7 +445,14 @@ namespace QuikProtect
         {
             try
             {
-                this.mySplash.ShowDialog();
+                try
+                {
+                    this.mySplash.ShowDialog();
+                }
+                finally
+                {
+                    this.mySplash.Dispose();
+                }
             }
             catch (Exception e)
             {

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -69,17 +70,56 @@ namespace QuikProtect.Tests
         public void SplashShowsStatusAndClosesFromAnotherThread()
         {
             SplashScreen splash = new SplashScreen();
-            Thread splashThread = new Thread(() => splash.ShowDialog());
-            splashThread.SetApartmentState(ApartmentState.STA);
+            Thread splashThread = SplashThread(splash);
             splashThread.Start();
             for (int i = 0; i < 100 && Application.OpenForms["SplashScreen"] == null; i++)
                 Thread.Sleep(50);
 
             splash.loadstatus("loading");
-            Assert.Equal("loading", splash.Controls.OfType<Label>().Single().Text);
+            Assert.True(SpinWait.SpinUntil(() => splash.Controls.OfType<Label>().Single().Text == "loading", 5000));
             Assert.Same(splash, Application.OpenForms["SplashScreen"]);
             splash.closeMe();
+            // The close has taken effect: the window is gone before the load's Abort fallback would run.
+            Assert.True(splash.IsDisposed);
             Assert.True(splashThread.Join(5000));
+        }
+
+        [Fact]
+        public void SplashWhoseThreadFailsLeavesTheScreenAndHoldsNoCallerUp()
+        {
+            SplashScreen splash = new SplashScreen();
+            Thread splashThread = SplashThread(splash);
+            // Mono's X11 driver can throw out of the dialog's message loop; an idle handler throwing there does the same.
+            EventHandler fail = (sender, e) => { if (Thread.CurrentThread == splashThread) throw new InvalidOperationException("Collection was modified"); };
+            Application.Idle += fail;
+            try
+            {
+                splashThread.Start();
+                Assert.True(splashThread.Join(10000));
+            }
+            finally
+            {
+                Application.Idle -= fail;
+            }
+
+            Assert.True(splash.IsDisposed);
+            Assert.Null(Application.OpenForms["SplashScreen"]);
+            Thread load = new Thread(() => { splash.loadstatus("loading"); splash.closeMe(); });
+            load.IsBackground = true;
+            load.Start();
+            Assert.True(load.Join(5000));
+        }
+
+        // frmMain's splash thread (ShowSplash) for the given splash; nothing else of the window is needed.
+        static Thread SplashThread(SplashScreen splash)
+        {
+            frmMain window = (frmMain)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(frmMain));
+            GC.SuppressFinalize(window);
+            typeof(frmMain).GetField("mySplash", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(window, splash);
+            Thread thread = new Thread(() => typeof(frmMain).GetMethod("ShowSplash", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, null));
+            thread.IsBackground = true;
+            thread.SetApartmentState(ApartmentState.STA);
+            return thread;
         }
 
         [Fact]
