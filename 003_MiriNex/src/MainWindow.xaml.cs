@@ -381,9 +381,13 @@ namespace MiriNex
                     // On the destination server, a failed upload ends the whole copy. A finished
                     // upload or a failed media request ends only the current item: the item is
                     // recorded for duplicate detection, counted, and the next item is started from
-                    // this handler.
+                    // this handler. Events for any other request, such as an upload the user
+                    // cancelled, are dropped.
                     if (server == m_destServer)
                     {
+                        PVMediaServerResultM uploadResult = serverEvent.GetMediaResultForEvent();
+                        if (uploadResult == null || uploadResult.RequestID != m_currentUploadRequestID)
+                            break;
                         // Cleared first, so ITEM_UPLOAD_PROGRESS events are ignored until
                         // UploadNextItem sets the next request ID.
                         m_currentUploadRequestID = -1;
