@@ -742,10 +742,9 @@ namespace MiriNex
                 }
             }));
 
-            if (m_uploadTotalSize < MaxCopySize)
-            {
-                LoadNextContainer();
-            }
+            // The folders are walked even when the plain items already reach the limit, since
+            // CheckCopy at the walk's end asks about the size of the whole selection.
+            LoadNextContainer();
         }
 
         private bool AddItemToUploadList(PVMediaItemM item)
