@@ -499,7 +499,11 @@ namespace MiriNex
             // we assume he's not interested in any last selected ones anymore
             m_lastSelectedSourceServerId = null;
 
+            // As in LoadItemsForContainer, the list is emptied and detached before the new browse.
             CancelOutstandingServerRequests();
+            m_itemList.Clear();
+            m_itemList.Server = null;
+            m_itemList.ServerRequestID = -1;
             m_sourceServer = (PVMediaServerM)sourceCombobox.SelectedItem;
             breadcrumbBar.CurrentServer = m_sourceServer;
             if (m_sourceServer != null)
@@ -507,6 +511,8 @@ namespace MiriNex
                 m_lastRequestID = BrowseServer(m_sourceServer, "0", 0, 0,
                     DEFAULT_PAGE_SIZE, DEFAULT_PAGE_PRE_BUFFER_SIZE,
                     (uint)MEDIA_SERVER_FIELD_TYPE.ALL);
+                m_itemList.Server = m_sourceServer;
+                m_itemList.ServerRequestID = m_lastRequestID;
             }
         }
 
