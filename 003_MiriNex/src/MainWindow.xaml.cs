@@ -539,9 +539,11 @@ namespace MiriNex
                 }
                 else if (mediaListbox.SelectedItems.Count > 0)
                 {
-                    // Reset for each copy. m_previouslyUploadedList is kept, so later copies skip
+                    // Reset for each copy, the counters too, so a cancel before the first upload
+                    // reports none copied. m_previouslyUploadedList is kept, so later copies skip
                     // items already sent.
                     m_uploadTotalSize = 0;
+                    m_numItemsToUpload = m_numItemsUploaded = 0;
                     m_uploadList = null;
                     m_containersToLoad = null;
 
