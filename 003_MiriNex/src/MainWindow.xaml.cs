@@ -697,7 +697,7 @@ namespace MiriNex
                             this,
                             Locale.UIStrings.ProgramTitle,
                             string.Format(Locale.UIStrings.CopySuccessful, m_numItemsUploaded),
-                            m_destServer.IsLocal ?
+                            m_destServer != null && m_destServer.IsLocal ?
                             m_lastUploadedMediaType : MEDIA_ITEM_M_TYPE.UNKNOWN);
             }
             else
@@ -706,7 +706,7 @@ namespace MiriNex
                             this,
                             Locale.UIStrings.ProgramTitle,
                             string.Format(Locale.UIStrings.PartialCopy, m_numItemsUploaded, m_numItemsToUpload),
-                            m_destServer.IsLocal ?
+                            m_destServer != null && m_destServer.IsLocal ?
                             m_lastUploadedMediaType : MEDIA_ITEM_M_TYPE.UNKNOWN);
             }
         }
