@@ -4,7 +4,8 @@ using System.Collections.Generic;
 namespace PVControlPointManagedLibrary
 {
     /// <summary>
-    /// Orders weak references by the ID of their targets; a dead target sorts before a live one.
+    /// Orders weak references by the ID of their targets; a dead target sorts before a live one,
+    /// and two dead targets compare as equal.
     /// </summary>
     public class PVMediaItemMIdComparer : IComparer<WeakReference>
     {
@@ -23,8 +24,7 @@ namespace PVControlPointManagedLibrary
                 return 1;
             }
 
-            // Two dead targets also give -1 here, so they never compare as equal.
-            return -1;
+            return b == null ? 0 : -1;
         }
     }
 }
