@@ -36,10 +36,11 @@ namespace PVControlPointManagedLibrary
             for (int k = 0; (k < s_allContainers.Count) && (found == false); k++)
             {
                 // Dead weak references stay in the list and are skipped here. Only CallDisposeCode
-                // removes entries.
-                if (s_allContainers[k].IsAlive)
+                // removes entries. The target is read once, so a collection after the read cannot
+                // null it.
+                PVMediaItemContainerM tempContainer = ( PVMediaItemContainerM) s_allContainers[k].Target;
+                if ((object)tempContainer != null)
                 {
-                    PVMediaItemContainerM tempContainer = ( PVMediaItemContainerM) s_allContainers[k].Target;
                     // Each pass compares the native URI of the requested pointer with the URI of
                     // the live wrapper. Two wrappers whose URIs compare as a match are treated as
                     // the same container, even when their native pointers differ.
@@ -57,7 +58,7 @@ namespace PVControlPointManagedLibrary
                         // a single advancing pointer, pContainerURI, address both strings. For
                         // example, with the strings at 0x1000 and 0x1040, diff is 0x40, so offset
                         // 3 reads 0x1003 and 0x1043.
-                        int diff = (int)(pTempURI.ToInt64() - pContainerURI.ToInt64());
+                        long diff = pTempURI.ToInt64() - pContainerURI.ToInt64();
                         // The walk continues only while the existing URI's byte is not greater
                         // than the requested URI's byte at the same offset.
                         while(strURITempB <= strURI1)
@@ -67,7 +68,7 @@ namespace PVControlPointManagedLibrary
                             if (strURITempB == 0)
                             {
                                 // we found it
-                                container = (PVMediaItemContainerM)s_allContainers[k].Target;
+                                container = tempContainer;
                                 found = true;
                                 break;
                             }
@@ -75,7 +76,7 @@ namespace PVControlPointManagedLibrary
                             // walk as soon as the existing URI's byte falls below the requested
                             // one.
                             pContainerURI += 1;
-                            strURITempB = (sbyte)System.Runtime.InteropServices.Marshal.ReadByte(pContainerURI + diff);
+                            strURITempB = (sbyte)System.Runtime.InteropServices.Marshal.ReadByte(new IntPtr(pContainerURI.ToInt64() + diff));
                             strURI1 = (sbyte)System.Runtime.InteropServices.Marshal.ReadByte(pContainerURI);
                             if (strURITempB < strURI1)
                                 break;
@@ -138,7 +139,9 @@ namespace PVControlPointManagedLibrary
                 m_server = null;
             }
 
-            // see if we are in the list of all containers
+            // see if we are in the list of all containers; GetContainer reads the list under the
+            // same mutex
+            s_listOfContainersMutex.WaitOne();
             for (int k = 0; k < s_allContainers.Count; k++)
             {
                 if (s_allContainers[k].IsAlive)
@@ -153,6 +156,7 @@ namespace PVControlPointManagedLibrary
                     }
                 }
             }
+            s_listOfContainersMutex.ReleaseMutex();
         }
 
         /// <summary>
