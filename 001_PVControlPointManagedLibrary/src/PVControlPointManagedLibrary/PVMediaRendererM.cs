@@ -28,7 +28,7 @@ namespace PVControlPointManagedLibrary
 
 		/// <summary>
 		/// Frees the callback handle and the native renderer; both Dispose paths run this same
-		/// cleanup.
+		/// cleanup, and a second call finds nothing left to free.
 		/// </summary>
 		private void InnerDispose() 
 		{
@@ -38,6 +38,7 @@ namespace PVControlPointManagedLibrary
 				m_hCallbackDelegate.Free ();
 			if (m_pRenderer != null)
 				PVMediaRenderer.pvmediarendererFree (m_pRenderer);
+			m_pRenderer = null;
 		}
 
         public string Name
