@@ -267,7 +267,11 @@ PVMediaItem_delete (pItem);
 		{
 			if (FillItemList ()) {
 				// Items are inserted in reverse at the same index so they end up in their original
-				// order. Index 2 with items A, B, C gives ..., A, B, C.
+				// order. Index 2 with items A, B, C gives ..., A, B, C. An index outside the range
+				// 0 to Count appends, as Insert does, so it becomes Count: the first item then
+				// goes at the end and the others in front of it.
+				if ((index < 0) || (index > m_itemList.Count))
+					index = m_itemList.Count;
 				for (int i = (items.Count - 1); i >= 0; --i) {
 					Insert(index, items[i]);
 				}
@@ -363,10 +367,12 @@ PVMediaItem_delete (pItem);
 				// dispatcher; such handlers are later invoked directly on the raising thread.
 				// Adding the same handler twice throws, because the dictionary key must be unique.
 				Dispatcher dispatcher = Dispatcher.FromThread (System.Threading.Thread.CurrentThread);
+				lock (m_collectionChangedHandlers)
 					m_collectionChangedHandlers.Add (value, dispatcher);
 			}
 			remove
 			{ 
+				lock (m_collectionChangedHandlers)
 					m_collectionChangedHandlers.Remove (value);
 			}
 		}
@@ -378,7 +384,12 @@ PVMediaItem_delete (pItem);
 		protected virtual void raise_CollectionChanged(object sender, NotifyCollectionChangedEventArgs args)
 		{
 			try {
-					foreach (var kvp in m_collectionChangedHandlers)
+					// The handlers are copied under the lock, so a subscribe or unsubscribe on
+					// another thread does not change the dictionary while it is walked.
+					List<KeyValuePair<NotifyCollectionChangedEventHandler, Dispatcher>> handlers;
+					lock (m_collectionChangedHandlers)
+						handlers = new List<KeyValuePair<NotifyCollectionChangedEventHandler, Dispatcher>>(m_collectionChangedHandlers);
+					foreach (var kvp in handlers)
 					{
 						if (kvp.Value == null) // handler is agnostic to threading, so just invoke it
 						{
@@ -393,8 +404,7 @@ PVMediaItem_delete (pItem);
 						}
 					}
 			}
-			// The iterator used in the foreach statement is not thread safe, so rare
-			// exceptions thrown while notifying are swallowed.
+			// Exceptions thrown while notifying are swallowed.
 			catch (Exception)
 			{
 				// swallow

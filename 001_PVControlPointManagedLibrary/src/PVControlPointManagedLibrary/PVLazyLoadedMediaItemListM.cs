@@ -209,10 +209,11 @@ namespace PVControlPointManagedLibrary
 
         public void ClearResults()
         {
-            // Only a periodic request still in flight is cancelled; the list then resets to empty
-            // with the loaded count stale.
+            // Only a periodic request still in flight is cancelled, and its handler detached; the
+            // list then resets to empty with the loaded count stale.
             if (m_periodicRequestID != -1 && m_server != null)
             {
+                m_server.MediaServerEvent -= new MediaServerEventHandler(OnServerEvent);
                 m_server.CancelMediaRequest(m_periodicRequestID);
                 m_periodicRequestID = -1;
                 m_completedLoadingPeriodicItems = true;
@@ -341,10 +342,22 @@ namespace PVControlPointManagedLibrary
                     PVMediaItemListM itemList = server.GetItemsForRequest(result.RequestID, result.StartIndex, result.NumItems);
 
                     m_resultsListMutex.WaitOne();
+                    // As in AddResultsToList, each Replace event carries the item it displaces.
+                    ArrayList oldItems = new ArrayList(itemList.Count);
+                    for (int i = 0; i < itemList.Count; i++)
+                    {
+                        oldItems.Add(GetItem(i + result.StartIndex));
+                    }
                     m_resultsList.Insert(0, new PVLazyLoadedResultsEntry((uint)result.StartIndex, itemList));
                     m_resultsListMutex.ReleaseMutex();
 
                     m_loadedCount = -1;
+
+                    for (int i = 0; i < itemList.Count; i++)
+                    {
+                        raise_CollectionChanged(this,
+                            new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Replace, itemList[i], oldItems[i], i + result.StartIndex));
+                    }
 
                     // The request and handler are cleared before the next step, so
                     // CheckPeriodicFetch can issue a new one.
@@ -364,6 +377,7 @@ namespace PVControlPointManagedLibrary
                 try
                 {
                     ClearResults();
+                    m_resultsListMutex.Close();
                 }
                 finally
                 {

@@ -615,13 +615,19 @@ namespace PVControlPointManagedLibrary
 								IntPtr bmpHandle = bmp.GetHbitmap();
 
 								Int32Rect rect = Int32Rect.Empty;
-								thumbnail = System.Windows.Interop.
-									Imaging.CreateBitmapSourceFromHBitmap(bmpHandle, IntPtr.Zero, rect,
-									System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
-
-								// GetHbitmap creates a GDI handle the caller owns, so it is
-								// deleted once WPF has made its own copy.
-								Module1.DeleteObject(bmpHandle);
+								try
+								{
+									thumbnail = System.Windows.Interop.
+										Imaging.CreateBitmapSourceFromHBitmap(bmpHandle, IntPtr.Zero, rect,
+										System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+								}
+								finally
+								{
+									// GetHbitmap creates a GDI handle the caller owns, so it is
+									// deleted once WPF has made its own copy, as is the Bitmap.
+									Module1.DeleteObject(bmpHandle);
+									bmp.Dispose();
+								}
 								ms.Close();
 							}
 						}

@@ -106,6 +106,10 @@ namespace PVControlPointManagedLibrary
 					m_pCP = null;
 				}
 
+				if (m_pServerListM != null)
+					m_pServerListM.Dispose();
+				if (m_pRendererListM != null)
+					m_pRendererListM.Dispose();
 				m_pServerListM = null;
 				m_pRendererListM = null;
 			}
@@ -119,6 +123,10 @@ namespace PVControlPointManagedLibrary
 					m_pCP = null;
 				}
 
+				if (m_pServerListM != null)
+					m_pServerListM.Dispose();
+				if (m_pRendererListM != null)
+					m_pRendererListM.Dispose();
 				m_pServerListM = null;
 				m_pRendererListM = null;
 			}
