@@ -105,10 +105,9 @@ namespace QuikProtect
             }
             catch (Exception e)
             {
-                // This reads InnerException, which is null for many exceptions. That would throw
-                // again from inside the catch.
+                // InnerException is null for many exceptions, so the exception itself is shown then.
                 if(debugging == true)
-                  MessageBox.Show(e.InnerException.Message);
+                  MessageBox.Show((e.InnerException ?? e).Message);
 
                 MessageBox.Show(QuikProtect.Properties.Resources.ERROR_NO_ADMIN_PRIVILEDGES);
             }
@@ -166,6 +165,7 @@ namespace QuikProtect
                     Process p = new Process();
                     p.StartInfo = startInfo;
                     p.Start();
+                    p.Dispose();
                 }
             }
 
@@ -192,6 +192,7 @@ namespace QuikProtect
                         Process p = new Process();
                         p.StartInfo = startInfo;
                         p.Start();
+                        p.Dispose();
                     }
                 }
             }
@@ -243,8 +244,8 @@ namespace QuikProtect
                         while ((strStatus == ServiceControllerStatus.Stopped.ToString() || strStatus == ServiceControllerStatus.StartPending.ToString()) && tries > 0)
                         {
                             Thread.Sleep(250);
-                            strStatus = x.Status.ToString();
                             x.Refresh();
+                            strStatus = x.Status.ToString();
                             tries--;
                         }
    
@@ -277,12 +278,12 @@ namespace QuikProtect
             }
             catch (InvalidOperationException ie)
             {
-                MessageBox.Show(ie.InnerException.Message);
+                MessageBox.Show((ie.InnerException ?? ie).Message);
             }
             catch (Exception e)
             {
                 if(debugging == true)
-                    MessageBox.Show(e.InnerException.Message);
+                    MessageBox.Show((e.InnerException ?? e).Message);
 
                 MessageBox.Show(QuikProtect.Properties.Resources.ERROR_NO_ADMIN_PRIVILEDGES);
             }
@@ -336,6 +337,11 @@ namespace QuikProtect
             }
             catch
             { 
+            }
+            finally
+            {
+                if (x != null)
+                    x.Close();
             }
 
             return ret;
