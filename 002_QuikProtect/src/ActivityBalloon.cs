@@ -86,8 +86,8 @@ namespace QuikProtect
             // The form is clipped to the bitmap's shape. Size must come from the image first so
             // the region and form agree.
             Region = BmpToRegion.getRegion((Bitmap)BackgroundImage);
-			if (CultureInfo.CurrentCulture.TwoLetterISOLanguageName.CompareTo("ar") == 0 || 
-				CultureInfo.CurrentCulture.TwoLetterISOLanguageName.CompareTo("he") == 0)
+			if (CultureInfo.CurrentUICulture.TwoLetterISOLanguageName.CompareTo("ar") == 0 || 
+				CultureInfo.CurrentUICulture.TwoLetterISOLanguageName.CompareTo("he") == 0)
 			{
 				RightToLeft = RightToLeft.Yes;
 			}
@@ -264,7 +264,7 @@ namespace QuikProtect
 					copyComplete = true;
 				}
 				// Setting the text last fires TextChanged, which restarts the timer for any icon
-				// except the error one.
+				// except the error one, unless the status is paused.
 				lblBalloonMessage.Text = msg;
 			}
 		}
@@ -371,13 +371,13 @@ namespace QuikProtect
 		}
 
 		/// <summary>
-		/// Stop then Start restarts the full countdown. With the error icon the timer stays
-		/// stopped, so an error stays until it is dismissed.
+		/// Stop then Start restarts the full countdown. With the error icon or a paused status the
+		/// timer stays stopped, so an error stays until it is dismissed and a pause does not time out.
 		/// </summary>
 		private void lblBalloonMessage_TextChanged(object sender, System.EventArgs e)
 		{	//when we get new text restart the clock
 			BalloonTimer.Stop();
-			if (lblBalloonIcon.ImageKey != "iconError.png")
+			if (lblBalloonIcon.ImageKey != "iconError.png" && !engineStatus.Contains("paused"))
 			{
 				if (!BalloonTimer.Enabled)
 				{
