@@ -33,8 +33,8 @@ namespace QuikProtect
 			Region = QuikProtect.BmpToRegion.getRegion((Bitmap)BackgroundImage);
 
             // Only Arabic and Hebrew UI cultures switch the controls to right-to-left.
-            if (System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName.CompareTo("ar") == 0
-                || System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName.CompareTo("he") == 0)
+            if (System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName.CompareTo("ar") == 0
+                || System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName.CompareTo("he") == 0)
             {
                 RightToLeft = RightToLeft.Yes;
             }
