@@ -132,9 +132,10 @@ namespace QuikProtect
                         else
                         {
                             //send a token that another instances wants this window shown
+                            TcpClient socket = null;
                             try
                             {
-                                TcpClient socket = new TcpClient();
+                                socket = new TcpClient();
                                 // The running copy is expected to listen on this local port.
                                 IPEndPoint serverEndPoint = new IPEndPoint(IPAddress.Parse("127.0.0.1"), 27815);
                                 socket.Connect(serverEndPoint);
@@ -155,6 +156,11 @@ namespace QuikProtect
                             }
                             catch (Exception)
                             {
+                            }
+                            finally
+                            {
+                                if (socket != null)
+                                    socket.Close();
                             }
                             // Reported as running even if the connection failed, so this launch
                             // still exits instead of opening a second window.
