@@ -86,8 +86,8 @@ namespace QuikProtect
             // The form is clipped to the bitmap's shape. Size must come from the image first so
             // the region and form agree.
             Region = BmpToRegion.getRegion((Bitmap)BackgroundImage);
-			if (CultureInfo.CurrentUICulture.TwoLetterISOLanguageName.CompareTo("ar") == 0 || 
-				CultureInfo.CurrentUICulture.TwoLetterISOLanguageName.CompareTo("he") == 0)
+			if (CultureInfo.CurrentCulture.TwoLetterISOLanguageName.CompareTo("ar") == 0 || 
+				CultureInfo.CurrentCulture.TwoLetterISOLanguageName.CompareTo("he") == 0)
 			{
 				RightToLeft = RightToLeft.Yes;
 			}

@@ -32,9 +32,9 @@ namespace QuikProtect
             Height = BackgroundImage.Height;
 			Region = QuikProtect.BmpToRegion.getRegion((Bitmap)BackgroundImage);
 
-            // Only Arabic and Hebrew UI cultures switch the controls to right-to-left.
-            if (System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName.CompareTo("ar") == 0
-                || System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName.CompareTo("he") == 0)
+            // Only Arabic and Hebrew cultures switch the controls to right-to-left, as in the main window.
+            if (System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName.CompareTo("ar") == 0
+                || System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName.CompareTo("he") == 0)
             {
                 RightToLeft = RightToLeft.Yes;
             }
