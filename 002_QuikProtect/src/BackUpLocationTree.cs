@@ -621,9 +621,7 @@ namespace QuikProtect
                     // if found, update listing
                     string myDeviceName = string.Empty;
                     string myIpAddress = string.Empty;
-                    // Entry needs retries > 0, which holds only when the first round returned
-                    // devices.
-                    if (retries > 0 && this.m_Discovery.NasDeviceList != null && this.m_Discovery.NasDeviceList.Count > 0)
+                    if (this.m_Discovery.NasDeviceList != null && this.m_Discovery.NasDeviceList.Count > 0)
                     {
                         this.lblTreeViewStatus.Visible = false;
                         this.lblTreeViewStatus.Refresh();

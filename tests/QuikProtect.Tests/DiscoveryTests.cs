@@ -56,10 +56,15 @@ namespace QuikProtect.Tests
 
         public void StartDevices()
         {
-            Nas = Start("NasDevice.exe", "\"" + Path.Combine(root, "TestNas") + "\" music=2");
+            StartNas();
             Engine = Start("QPCopyEngine.exe", "\"deviceName=HomeNas;ipAddress=127.0.0.1;modelType=lifeline-emcc-Soho;shares=photos:0,public:3\"");
             Assert.True(SpinWait.SpinUntil(() => new Settings().sendServiceCommand("GetPauseState").StartsWith("Pause"), 5000));
             Assert.True(SpinWait.SpinUntil(() => IPGlobalProperties.GetIPGlobalProperties().GetActiveUdpListeners().Any(e => e.Port == 27820), 5000));
+        }
+
+        public void StartNas()
+        {
+            Nas = Start("NasDevice.exe", "\"" + Path.Combine(root, "TestNas") + "\" music=2");
         }
 
         static Process Start(string program, string arguments)
@@ -156,6 +161,37 @@ namespace QuikProtect.Tests
             Choose("TestNas");
             Targets.Items[@"\\127.0.0.1\music"].Selected = true;
             Assert.True(f.Tree.pnlAuthenticateVisible);
+        }
+
+        [Fact]
+        public void ADeviceThatAnswersOnlyTheSecondDiscoveryRoundIsListed()
+        {
+            FieldInfo wait = typeof(BackUpLocationTree).GetField("WaitTimeInSec", BindingFlags.NonPublic | BindingFlags.Instance);
+            Label status = Field<Label>("lblTreeViewStatus");
+            Thread starter = null;
+            // The NAS starts a second into the first round of four, after its request went out.
+            EventHandler searching = (s, e) =>
+            {
+                if (starter == null)
+                {
+                    starter = new Thread(() => { Thread.Sleep(1000); f.StartNas(); });
+                    starter.Start();
+                }
+            };
+            NasFixture.Stop(f.Nas);
+            wait.SetValue(f.Tree, 4);
+            status.TextChanged += searching;
+            try
+            {
+                f.Tree.ScanForDevices();
+                Assert.Contains(Devices, d => d.serverName == "TestNas");
+            }
+            finally
+            {
+                status.TextChanged -= searching;
+                wait.SetValue(f.Tree, 1);
+                starter?.Join();
+            }
         }
 
         [Fact]
