@@ -873,7 +873,8 @@ namespace QuikProtect
 
                     if (selectedNAS.modelType == "lifeline-emcc-Soho")
                     {
-                        this.shares.Clear();
+                        if (this.shares != null)
+                        { this.shares.Clear(); }
                         this.shares = this.m_LifelineUpnpDiscover.getShares(selectedNAS.ipAddress);
 
                         if (this.shares != null && this.shares.Count > 0)
@@ -2345,8 +2346,8 @@ namespace QuikProtect
         /// <summary>
         /// Walks WMI from disk drives with the given InterfaceType ("USB" or "1394") to their
         /// partitions and then to logical disks. It returns names in "E:" form without a backslash.
-        /// The array has one slot per disk, and unfilled slots stay null, so callers skip nulls.
-        /// Any failure returns null.
+        /// The array starts with one slot per disk and grows when a disk holds more logical disks;
+        /// unfilled slots stay null, so callers skip nulls. Any failure returns null.
         /// </summary>
         private String[] getExtdrives(string driveType)
         {
@@ -2377,7 +2378,8 @@ namespace QuikProtect
                                 new ManagementObjectSearcher("ASSOCIATORS OF {Win32_DiskPartition.DeviceID='"
                                 + partNo["DeviceID"] + "'} WHERE AssocClass = Win32_LogicalDiskToPartition").Get())
                                 {
-
+                                    if (iArrayLength == diskNameArray.Length)
+                                    { Array.Resize(ref diskNameArray, iArrayLength + 1); }
                                     diskNameArray[iArrayLength] = logDriveNo["Name"].ToString();
                                     iArrayLength++;
                             }
