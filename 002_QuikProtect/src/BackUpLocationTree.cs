@@ -134,6 +134,7 @@ namespace QuikProtect
         private LifelineDiscovery m_LifelineUpnpDiscover = new LifelineDiscovery();
         private ArrayList shares = new ArrayList();
         private ImageList imgListNetShares;
+        private ToolTip toolTip;
         private Button btnRefreshLogicalDeviceList;
         private Label lblLogicalDevicesStatus;
         private Label lblCheckTargetResult;
@@ -800,10 +801,12 @@ namespace QuikProtect
                 }
                 catch(Exception ex)
                 {
-                    // Errors are shown only when debugging; otherwise the status label keeps
-                    // whatever text it last had.
+                    // Errors are shown only when debugging; otherwise the status label says that
+                    // no device was found.
                     if (this.debugging == true)
                         { MessageBox.Show(ex.Message); }
+                    this.lblTreeViewStatus.Text = QuikProtect.Properties.Resources.ERROR_NO_NETWORK_DEVICES_FOUND;
+                    this.lblTreeViewStatus.Visible = true;
                 }
             }
         }
@@ -1165,7 +1168,9 @@ namespace QuikProtect
                                 mySelectedNasDriveLetter = MappedDrive.shares[i].driveLetter;
 
                                 sDeviceIP = new IPAddress(NasDevice.DeviceIPAddress).ToString();
-                                sNumShareUsers = NasDevice.NasShares[j].Users.NumUsers.ToString();
+                                // The device did not report this share, so it has no user count:
+                                // like other mapped shares it is listed as open.
+                                sNumShareUsers = "0";
 
 
                                 this.addDeviceToTree(sMyNasName, mySelectedNas, sNumShareUsers, mySelectedNasDriveLetter, sDeviceIP);
@@ -1865,7 +1870,13 @@ namespace QuikProtect
             if (this.lstViewLogicalHDDs.SelectedItems.Count > 0)
             {
                 sInitDir = this.lstViewLogicalHDDs.SelectedItems[0].Name;
-                dirs = System.IO.Directory.GetDirectories(sInitDir);
+                // A drive that was removed or cannot be read leaves the dialog at its root folder.
+                try
+                { dirs = System.IO.Directory.GetDirectories(sInitDir); }
+                catch (IOException)
+                { }
+                catch (UnauthorizedAccessException)
+                { }
             }
 
             this.myFolderBrowser.RootFolder = Environment.SpecialFolder.DesktopDirectory;
@@ -1893,7 +1904,8 @@ namespace QuikProtect
                 this.sSavePath = this.myFolderBrowser.SelectedPath;
                 this.txtSavePath.Text = this.myFolderBrowser.SelectedPath;
             }
-            myFrmMain.buttonControl("enable");
+            if (myFrmMain != null)
+            { myFrmMain.buttonControl("enable"); }
 
         }
 
@@ -1944,8 +1956,7 @@ namespace QuikProtect
         {
             string myToolTipText = Properties.Resources.ToolTipMessageRefreshList;
 
-            ToolTip myTTip = new ToolTip();
-            myTTip.SetToolTip(this.btnBackUpRefresh, myToolTipText);
+            this.toolTip.SetToolTip(this.btnBackUpRefresh, myToolTipText);
 
             // need to flip some stuff around for arabic
             if (System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName.CompareTo("ar") == 0 || System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName.CompareTo("he") == 0)
@@ -2169,8 +2180,7 @@ namespace QuikProtect
         {
             string myToolTipText = Properties.Resources.ToolTipMessageViewDevices;
 
-            ToolTip myTTip = new ToolTip();
-            myTTip.SetToolTip(this.btnDrpDown, myToolTipText);
+            this.toolTip.SetToolTip(this.btnDrpDown, myToolTipText);
 
             // need to flip some stuff around for arabic
             if (System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName.CompareTo("ar") == 0 || System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName.CompareTo("he") == 0)
@@ -2625,8 +2635,9 @@ namespace QuikProtect
                     this.resetFreeSpaceBar();
 
                 }
-                catch
+                catch (Exception ex)
                 {
+                    MessageBox.Show(ex.Message, Properties.Resources.TextQuikProtect);
                 }
                 finally
                 {
@@ -2639,7 +2650,8 @@ namespace QuikProtect
                         this.lblLogicalDevicesStatus.Visible = false;
                     }
 
-                    myFrmMain.buttonControl("enable");
+                    if (myFrmMain != null)
+                    { myFrmMain.buttonControl("enable"); }
 
                 }
         }
@@ -2739,8 +2751,7 @@ namespace QuikProtect
         {
             string myToolTipText = Properties.Resources.ToolTipMessageRefreshList;
 
-            ToolTip myTTip = new ToolTip();
-            myTTip.SetToolTip(this.btnRefreshLogicalDeviceList, myToolTipText);
+            this.toolTip.SetToolTip(this.btnRefreshLogicalDeviceList, myToolTipText);
 
             // need to flip some stuff around for arabic
             if (System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName.CompareTo("ar") == 0 || System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName.CompareTo("he") == 0)
@@ -2997,6 +3008,7 @@ namespace QuikProtect
             this.lstViewLogicalHDDs = new System.Windows.Forms.ListView();
             this.imgListHdds = new System.Windows.Forms.ImageList(this.components);
             this.imgListNetShares = new System.Windows.Forms.ImageList(this.components);
+            this.toolTip = new System.Windows.Forms.ToolTip(this.components);
             this.picRedProgressBar = new System.Windows.Forms.PictureBox();
             this.picLegendAvailable = new System.Windows.Forms.PictureBox();
             this.picLegendUsed = new System.Windows.Forms.PictureBox();
