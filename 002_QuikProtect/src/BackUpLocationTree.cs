@@ -1777,7 +1777,7 @@ namespace QuikProtect
 
                     double myFreeSpace = 0;
                     // Binary units: under 1048576 bytes (1 MiB) shows KB, from 1 MiB up to under 1
-                    // GiB shows MB, and above 1073741824 bytes (1 GiB) shows GB. For example,
+                    // GiB shows MB, and from 1073741824 bytes (1 GiB) up shows GB. For example,
                     // 5368709120 bytes shows "5.00 GB".
                     if (this.lfreeBytesForUser < 1048576)
                     {
@@ -1790,7 +1790,7 @@ namespace QuikProtect
                         myFreeSpace = this.lfreeBytesForUser / 1048576d;
                         this.lblSpaceAvailable.Text = myFreeSpace.ToString("0.00") + " MB " + Properties.Resources.LegendTextFree;
                     }
-                    if (this.lfreeBytesForUser > 1073741824)
+                    if (this.lfreeBytesForUser >= 1073741824)
                     {
                         myFreeSpace = this.lfreeBytesForUser / 1073741824d;
                         this.lblSpaceAvailable.Text = myFreeSpace.ToString("0.00") + " GB " + Properties.Resources.LegendTextFree;
