@@ -169,7 +169,7 @@ namespace QuikProtect.Tests
             FieldInfo wait = typeof(BackUpLocationTree).GetField("WaitTimeInSec", BindingFlags.NonPublic | BindingFlags.Instance);
             Label status = Field<Label>("lblTreeViewStatus");
             Thread starter = null;
-            // The NAS starts a second into the first round of four, after its request went out.
+            // The NAS starts a second into the first round of five, after its request went out.
             EventHandler searching = (s, e) =>
             {
                 if (starter == null)
@@ -179,7 +179,7 @@ namespace QuikProtect.Tests
                 }
             };
             NasFixture.Stop(f.Nas);
-            wait.SetValue(f.Tree, 4);
+            wait.SetValue(f.Tree, 5);
             status.TextChanged += searching;
             try
             {
