@@ -134,6 +134,7 @@ namespace QuikProtect
         private LifelineDiscovery m_LifelineUpnpDiscover = new LifelineDiscovery();
         private ArrayList shares = new ArrayList();
         private ImageList imgListNetShares;
+        private ToolTip toolTip;
         private Button btnRefreshLogicalDeviceList;
         private Label lblLogicalDevicesStatus;
         private Label lblCheckTargetResult;
@@ -621,9 +622,7 @@ namespace QuikProtect
                     // if found, update listing
                     string myDeviceName = string.Empty;
                     string myIpAddress = string.Empty;
-                    // Entry needs retries > 0, which holds only when the first round returned
-                    // devices.
-                    if (retries > 0 && this.m_Discovery.NasDeviceList != null && this.m_Discovery.NasDeviceList.Count > 0)
+                    if (this.m_Discovery.NasDeviceList != null && this.m_Discovery.NasDeviceList.Count > 0)
                     {
                         this.lblTreeViewStatus.Visible = false;
                         this.lblTreeViewStatus.Refresh();
@@ -802,10 +801,12 @@ namespace QuikProtect
                 }
                 catch(Exception ex)
                 {
-                    // Errors are shown only when debugging; otherwise the status label keeps
-                    // whatever text it last had.
+                    // Errors are shown only when debugging; otherwise the status label says that
+                    // no device was found.
                     if (this.debugging == true)
                         { MessageBox.Show(ex.Message); }
+                    this.lblTreeViewStatus.Text = QuikProtect.Properties.Resources.ERROR_NO_NETWORK_DEVICES_FOUND;
+                    this.lblTreeViewStatus.Visible = true;
                 }
             }
         }
@@ -875,7 +876,8 @@ namespace QuikProtect
 
                     if (selectedNAS.modelType == "lifeline-emcc-Soho")
                     {
-                        this.shares.Clear();
+                        if (this.shares != null)
+                        { this.shares.Clear(); }
                         this.shares = this.m_LifelineUpnpDiscover.getShares(selectedNAS.ipAddress);
 
                         if (this.shares != null && this.shares.Count > 0)
@@ -1166,7 +1168,9 @@ namespace QuikProtect
                                 mySelectedNasDriveLetter = MappedDrive.shares[i].driveLetter;
 
                                 sDeviceIP = new IPAddress(NasDevice.DeviceIPAddress).ToString();
-                                sNumShareUsers = NasDevice.NasShares[j].Users.NumUsers.ToString();
+                                // The device did not report this share, so it has no user count:
+                                // like other mapped shares it is listed as open.
+                                sNumShareUsers = "0";
 
 
                                 this.addDeviceToTree(sMyNasName, mySelectedNas, sNumShareUsers, mySelectedNasDriveLetter, sDeviceIP);
@@ -1773,7 +1777,7 @@ namespace QuikProtect
 
                     double myFreeSpace = 0;
                     // Binary units: under 1048576 bytes (1 MiB) shows KB, from 1 MiB up to under 1
-                    // GiB shows MB, and above 1073741824 bytes (1 GiB) shows GB. For example,
+                    // GiB shows MB, and from 1073741824 bytes (1 GiB) up shows GB. For example,
                     // 5368709120 bytes shows "5.00 GB".
                     if (this.lfreeBytesForUser < 1048576)
                     {
@@ -1786,7 +1790,7 @@ namespace QuikProtect
                         myFreeSpace = this.lfreeBytesForUser / 1048576d;
                         this.lblSpaceAvailable.Text = myFreeSpace.ToString("0.00") + " MB " + Properties.Resources.LegendTextFree;
                     }
-                    if (this.lfreeBytesForUser > 1073741824)
+                    if (this.lfreeBytesForUser >= 1073741824)
                     {
                         myFreeSpace = this.lfreeBytesForUser / 1073741824d;
                         this.lblSpaceAvailable.Text = myFreeSpace.ToString("0.00") + " GB " + Properties.Resources.LegendTextFree;
@@ -1866,7 +1870,13 @@ namespace QuikProtect
             if (this.lstViewLogicalHDDs.SelectedItems.Count > 0)
             {
                 sInitDir = this.lstViewLogicalHDDs.SelectedItems[0].Name;
-                dirs = System.IO.Directory.GetDirectories(sInitDir);
+                // A drive that was removed or cannot be read leaves the dialog at its root folder.
+                try
+                { dirs = System.IO.Directory.GetDirectories(sInitDir); }
+                catch (IOException)
+                { }
+                catch (UnauthorizedAccessException)
+                { }
             }
 
             this.myFolderBrowser.RootFolder = Environment.SpecialFolder.DesktopDirectory;
@@ -1894,7 +1904,8 @@ namespace QuikProtect
                 this.sSavePath = this.myFolderBrowser.SelectedPath;
                 this.txtSavePath.Text = this.myFolderBrowser.SelectedPath;
             }
-            myFrmMain.buttonControl("enable");
+            if (myFrmMain != null)
+            { myFrmMain.buttonControl("enable"); }
 
         }
 
@@ -1945,8 +1956,7 @@ namespace QuikProtect
         {
             string myToolTipText = Properties.Resources.ToolTipMessageRefreshList;
 
-            ToolTip myTTip = new ToolTip();
-            myTTip.SetToolTip(this.btnBackUpRefresh, myToolTipText);
+            this.toolTip.SetToolTip(this.btnBackUpRefresh, myToolTipText);
 
             // need to flip some stuff around for arabic
             if (System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName.CompareTo("ar") == 0 || System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName.CompareTo("he") == 0)
@@ -2170,8 +2180,7 @@ namespace QuikProtect
         {
             string myToolTipText = Properties.Resources.ToolTipMessageViewDevices;
 
-            ToolTip myTTip = new ToolTip();
-            myTTip.SetToolTip(this.btnDrpDown, myToolTipText);
+            this.toolTip.SetToolTip(this.btnDrpDown, myToolTipText);
 
             // need to flip some stuff around for arabic
             if (System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName.CompareTo("ar") == 0 || System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName.CompareTo("he") == 0)
@@ -2347,8 +2356,8 @@ namespace QuikProtect
         /// <summary>
         /// Walks WMI from disk drives with the given InterfaceType ("USB" or "1394") to their
         /// partitions and then to logical disks. It returns names in "E:" form without a backslash.
-        /// The array has one slot per disk, and unfilled slots stay null, so callers skip nulls.
-        /// Any failure returns null.
+        /// The array starts with one slot per disk and grows when a disk holds more logical disks;
+        /// unfilled slots stay null, so callers skip nulls. Any failure returns null.
         /// </summary>
         private String[] getExtdrives(string driveType)
         {
@@ -2379,7 +2388,8 @@ namespace QuikProtect
                                 new ManagementObjectSearcher("ASSOCIATORS OF {Win32_DiskPartition.DeviceID='"
                                 + partNo["DeviceID"] + "'} WHERE AssocClass = Win32_LogicalDiskToPartition").Get())
                                 {
-
+                                    if (iArrayLength == diskNameArray.Length)
+                                    { Array.Resize(ref diskNameArray, iArrayLength + 1); }
                                     diskNameArray[iArrayLength] = logDriveNo["Name"].ToString();
                                     iArrayLength++;
                             }
@@ -2625,8 +2635,9 @@ namespace QuikProtect
                     this.resetFreeSpaceBar();
 
                 }
-                catch
+                catch (Exception ex)
                 {
+                    MessageBox.Show(ex.Message, Properties.Resources.TextQuikProtect);
                 }
                 finally
                 {
@@ -2639,7 +2650,8 @@ namespace QuikProtect
                         this.lblLogicalDevicesStatus.Visible = false;
                     }
 
-                    myFrmMain.buttonControl("enable");
+                    if (myFrmMain != null)
+                    { myFrmMain.buttonControl("enable"); }
 
                 }
         }
@@ -2739,8 +2751,7 @@ namespace QuikProtect
         {
             string myToolTipText = Properties.Resources.ToolTipMessageRefreshList;
 
-            ToolTip myTTip = new ToolTip();
-            myTTip.SetToolTip(this.btnRefreshLogicalDeviceList, myToolTipText);
+            this.toolTip.SetToolTip(this.btnRefreshLogicalDeviceList, myToolTipText);
 
             // need to flip some stuff around for arabic
             if (System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName.CompareTo("ar") == 0 || System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName.CompareTo("he") == 0)
@@ -2997,6 +3008,7 @@ namespace QuikProtect
             this.lstViewLogicalHDDs = new System.Windows.Forms.ListView();
             this.imgListHdds = new System.Windows.Forms.ImageList(this.components);
             this.imgListNetShares = new System.Windows.Forms.ImageList(this.components);
+            this.toolTip = new System.Windows.Forms.ToolTip(this.components);
             this.picRedProgressBar = new System.Windows.Forms.PictureBox();
             this.picLegendAvailable = new System.Windows.Forms.PictureBox();
             this.picLegendUsed = new System.Windows.Forms.PictureBox();
