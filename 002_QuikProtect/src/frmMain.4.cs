@@ -920,7 +920,7 @@ namespace QuikProtect
                                 btnStart.Visible = false;
                                 IsInValid = true;
                             }
-                            else if (lblErrorResults.Text == Properties.Resources.ERROR_CANNOT_VERIFY_TARGET)
+                            else if (lblErrorResults.Text == Properties.Resources.ERROR_CANNOT_VERIFY_TARGET || lblErrorResults.Text == Properties.Resources.ERROR_SOURCE_MATCHES_TARGET)
                             {
                                 lblSumWhereValidation.Visible = false;
                                 lblErrorResults.Text = String.Empty;
@@ -928,8 +928,9 @@ namespace QuikProtect
                             }
                         }
 
-                        // A source-matches-target error that is still showing keeps the setup
-                        // invalid, even when the checks above passed.
+                        // A source-matches-target error that is still set keeps the setup
+                        // invalid; one left from an earlier target is cleared above once the
+                        // checks pass.
                         if (lblErrorResults.Text == Properties.Resources.ERROR_SOURCE_MATCHES_TARGET)
                         {
                             IsInValid = true;
@@ -1074,11 +1075,11 @@ namespace QuikProtect
                                 //Check the Drive/Model First.
                                 if (Source != null && Target != null)
                                 {
-                                    // A match needs the same first path part, and either the same
-                                    // first folder or a target that is the drive root. For
-                                    // example, source C:\Docs matches target C:\ and C:\Docs\Old,
-                                    // but not C:\Other. A source that is itself a drive root is
-                                    // never matched.
+                                    // A match needs the same first path part, and either one
+                                    // folder inside the other or a target that is the drive root.
+                                    // For example, source C:\Docs\A matches target C:\, C:\Docs and
+                                    // C:\Docs\A\Old, but not C:\Other or C:\Docs\B. A source that is
+                                    // itself a drive root is never matched.
                                     if (Source[0] == Target[0]) //Checking Drive Letters or Model Numbers of Connected devices
                                     {
                                         if (Source.Length >= 2 && Source[1] != null && Source[1] != String.Empty)
@@ -1087,7 +1088,8 @@ namespace QuikProtect
                                             {
                                                 if (Target[1] != null && Target[1] != String.Empty)
                                                 {
-                                                    if (Source[1] == Target[1])
+                                                    string sourcePath = sourceFolders[i].TrimEnd('\\') + "\\", targetPath = TargetFolder.TrimEnd('\\') + "\\";
+                                                    if (sourcePath.StartsWith(targetPath, StringComparison.Ordinal) || targetPath.StartsWith(sourcePath, StringComparison.Ordinal))
                                                     {
                                                         foundMatch = true;
                                                         break;

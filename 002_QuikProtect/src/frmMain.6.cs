@@ -39,6 +39,10 @@ namespace QuikProtect
                 System.Threading.Thread.Sleep(100);
                 calculateSize();
             }
+            else
+            {
+                timer1.Start();
+            }
         }
 
         /// <summary>
@@ -388,7 +392,8 @@ namespace QuikProtect
             }
             else
             {
-                sTargetLocation.Remove(sTargetLocation.LastIndexOf('\\'));
+                if (sTargetLocation.Contains("\\"))
+                    sTargetLocation = sTargetLocation.Remove(sTargetLocation.LastIndexOf('\\'));
 
                 MapDrive("P", sTargetLocation, backUpLocationTree1.targetUser, backUpLocationTree1.targetPass);
 
@@ -402,6 +407,9 @@ namespace QuikProtect
                 }
                 catch
                 {
+                    MessageBox.Show(sCurrentLanguage == "de" || sCurrentLanguage == "fr"
+                        ? "'" + sTargetLocation + "' " + QuikProtect.Properties.Resources.TextCannotFind + "." + QuikProtect.Properties.Resources.TextMakeSureItIsValid
+                        : QuikProtect.Properties.Resources.TextCannotFind + " '" + sTargetLocation + "'." + QuikProtect.Properties.Resources.TextMakeSureItIsValid, sTargetLocation, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
 
                 return;

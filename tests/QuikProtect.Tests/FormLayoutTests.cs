@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -48,6 +49,49 @@ namespace QuikProtect.Tests
                 // Mono's WebBrowser has no engine here, so the page it was given cannot be read back.
                 browser.Invoke(new Action(browser.Close));
             });
+        }
+
+        [Fact]
+        public void SummaryBlocksOnlyATargetThatOverlapsASourceAndForgetsOneThatWasFixed()
+        {
+            OnWindow(form =>
+            {
+                ((ArrayList)Get(form, "myBackUpFolders")).Add(@"C:\Docs\A");
+                ((CheckedListBox)Get(form, "clbBasicBackupSum")).Items.Add(@"C:\Docs\A");
+                BackUpLocationTree tree = (BackUpLocationTree)Get(form, "backUpLocationTree1");
+                tree.SavePath = @"C:\Docs\A\Old";
+                Click(form, "lblBackUpSummaryBtn");
+                Assert.True(form.validation());
+                // validation() is true for an invalid setup.
+                foreach (string target in new[] { @"D:\Backup", @"C:\Docs\B" })
+                {
+                    tree.SavePath = target;
+                    Assert.False(form.validation(), target);
+                }
+            });
+        }
+
+        [Fact]
+        public void CalculateSizeAnsweredNoResumesPollingAndOpenTargetWithNoTargetEndsQuietly()
+        {
+            OnWindow(form =>
+            {
+                // Answers each box the window shows with No.
+                using (System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer { Interval = 100 })
+                {
+                    answer.Tick += (s, e) => { foreach (Form box in new ArrayList(Application.OpenForms)) if (box.Modal) box.DialogResult = DialogResult.No; };
+                    answer.Start();
+                    Handler(form, "lblCalcSize_Click", EventArgs.Empty);
+                    Assert.True(((System.Windows.Forms.Timer)Get(form, "timer1")).Enabled);
+                    ((Label)Get(form, "lblSumWhereResult")).Text = String.Empty;
+                    Handler(form, "openTargettoolStripMenuItem_Click", EventArgs.Empty);
+                }
+            });
+        }
+
+        static object Get(frmMain form, string field)
+        {
+            return typeof(frmMain).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
         }
 
         static void Click(frmMain form, string control)
