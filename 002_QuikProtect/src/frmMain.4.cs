@@ -213,8 +213,7 @@ namespace QuikProtect
                     //getting the pause state
                     pauseCommand = myRegSettings.sendServiceCommand("GetPauseState");
                     // Ten polls one second apart give the service about 10 seconds to report it is
-                    // paused. If the count reaches 0 it was still not paused, and the service is
-                    // reset.
+                    // paused. If the last poll still finds it not paused, the service is reset.
                     int pauseCount = 10; //Only wait 10 seconds for the service to stop or we quit;
                     if (pauseCommand.Contains("false"))
                     {
@@ -226,7 +225,7 @@ namespace QuikProtect
                         }//end for
 
                         //Restart the service if it takes more than the allotted time to pause.
-                        if (pauseCount == 0)
+                        if (pauseCommand.Contains("false"))
                         {
                             myRegSettings.resetQuikProtect();
                         }//end if
@@ -255,8 +254,7 @@ namespace QuikProtect
                     regWrite = 5;   //try 5 times to reset the engine
                     string resetCommand = myRegSettings.sendServiceCommand("ResetCopyEngine");
                     // The first ResetCopyEngine is sent before the loop, so a service that keeps
-                    // replying "false" gets 1 + 5 = 6 attempts. regWrite is then 0 and the service
-                    // is reset.
+                    // replying "false" gets 1 + 5 = 6 attempts, and the service is then reset.
                     while (resetCommand.Contains("false") && regWrite > 0)
                     {
                         resetCommand = myRegSettings.sendServiceCommand("ResetCopyEngine");
@@ -265,7 +263,7 @@ namespace QuikProtect
                     }//end while
 
                     //Restart the service if it takes more than the allotted time to pause.
-                    if (regWrite == 0)
+                    if (resetCommand.Contains("false"))
                     {
                         myRegSettings.resetQuikProtect();
                     }//end if
@@ -307,8 +305,8 @@ namespace QuikProtect
             // the save sequence waits until it is closed.
             if (hasCredentials == true && myRegSettings.SecureInstalled == 0)
             {
-                userCreditials credentialsForm = new userCreditials();
-                credentialsForm.ShowDialog();
+                using (userCreditials credentialsForm = new userCreditials())
+                    credentialsForm.ShowDialog();
             }//end if
         }//end method
         #endregion Method - checkForSecureInstall

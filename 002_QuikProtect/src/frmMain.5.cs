@@ -913,6 +913,7 @@ namespace QuikProtect
             myBrowser.loadURL(noScriptFileName);
 
             myBrowser.ShowDialog();
+            myBrowser.Dispose();
 
         }
 
@@ -1165,10 +1166,12 @@ namespace QuikProtect
         {
             Panel currentPanel = (Panel)sender;
             // A new brush and pen are created on every paint of every panel that uses this
-            // handler.
+            // handler, and disposed once the border is drawn.
             panelBrush = new SolidBrush(Color.FromArgb(171, 169, 170));
             panelPen = new Pen(panelBrush, 2);
             e.Graphics.DrawRectangle(panelPen, new Rectangle(0, 0, currentPanel.Width, currentPanel.Height));
+            panelPen.Dispose();
+            panelBrush.Dispose();
             base.OnPaint(e);
         }
     }

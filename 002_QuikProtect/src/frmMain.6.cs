@@ -103,7 +103,7 @@ namespace QuikProtect
                 setBackupSize = dTmpSize.ToString("0.00") + " MB";
             }
 
-            if (dBackupSize > 1073741824.0)
+            if (dBackupSize >= 1073741824.0)
             {
                 dTmpSize = dBackupSize / 1073741824.0;
                 setBackupSize = dTmpSize.ToString("0.00") + " GB";
@@ -159,12 +159,16 @@ namespace QuikProtect
             }
         }
 
+        private ToolTip toolTipCalcSize;
+
         private void lblCalcSize_MouseHover(object sender, System.EventArgs e)
         {
             string myTip = QuikProtect.Properties.Resources.TextCalculateSize;
 
-            ToolTip toolTip1 = new ToolTip();
-            toolTip1.SetToolTip(lblCalcSize, myTip);
+            // One tip serves every hover.
+            if (toolTipCalcSize == null)
+                toolTipCalcSize = new ToolTip(components);
+            toolTipCalcSize.SetToolTip(lblCalcSize, myTip);
             lblCalcSize.Image = QuikProtect.Properties.Resources.calculate_ov;
         }
 
