@@ -213,8 +213,7 @@ namespace QuikProtect
                     //getting the pause state
                     pauseCommand = myRegSettings.sendServiceCommand("GetPauseState");
                     // Ten polls one second apart give the service about 10 seconds to report it is
-                    // paused. If the count reaches 0 it was still not paused, and the service is
-                    // reset.
+                    // paused. If the last poll still finds it not paused, the service is reset.
                     int pauseCount = 10; //Only wait 10 seconds for the service to stop or we quit;
                     if (pauseCommand.Contains("false"))
                     {
@@ -226,7 +225,7 @@ namespace QuikProtect
                         }//end for
 
                         //Restart the service if it takes more than the allotted time to pause.
-                        if (pauseCount == 0)
+                        if (pauseCommand.Contains("false"))
                         {
                             myRegSettings.resetQuikProtect();
                         }//end if
@@ -255,8 +254,7 @@ namespace QuikProtect
                     regWrite = 5;   //try 5 times to reset the engine
                     string resetCommand = myRegSettings.sendServiceCommand("ResetCopyEngine");
                     // The first ResetCopyEngine is sent before the loop, so a service that keeps
-                    // replying "false" gets 1 + 5 = 6 attempts. regWrite is then 0 and the service
-                    // is reset.
+                    // replying "false" gets 1 + 5 = 6 attempts, and the service is then reset.
                     while (resetCommand.Contains("false") && regWrite > 0)
                     {
                         resetCommand = myRegSettings.sendServiceCommand("ResetCopyEngine");
@@ -265,7 +263,7 @@ namespace QuikProtect
                     }//end while
 
                     //Restart the service if it takes more than the allotted time to pause.
-                    if (regWrite == 0)
+                    if (resetCommand.Contains("false"))
                     {
                         myRegSettings.resetQuikProtect();
                     }//end if
@@ -307,8 +305,8 @@ namespace QuikProtect
             // the save sequence waits until it is closed.
             if (hasCredentials == true && myRegSettings.SecureInstalled == 0)
             {
-                userCreditials credentialsForm = new userCreditials();
-                credentialsForm.ShowDialog();
+                using (userCreditials credentialsForm = new userCreditials())
+                    credentialsForm.ShowDialog();
             }//end if
         }//end method
         #endregion Method - checkForSecureInstall
@@ -920,7 +918,7 @@ namespace QuikProtect
                                 btnStart.Visible = false;
                                 IsInValid = true;
                             }
-                            else if (lblErrorResults.Text == Properties.Resources.ERROR_CANNOT_VERIFY_TARGET)
+                            else if (lblErrorResults.Text == Properties.Resources.ERROR_CANNOT_VERIFY_TARGET || lblErrorResults.Text == Properties.Resources.ERROR_SOURCE_MATCHES_TARGET)
                             {
                                 lblSumWhereValidation.Visible = false;
                                 lblErrorResults.Text = String.Empty;
@@ -928,8 +926,9 @@ namespace QuikProtect
                             }
                         }
 
-                        // A source-matches-target error that is still showing keeps the setup
-                        // invalid, even when the checks above passed.
+                        // A source-matches-target error that is still set keeps the setup
+                        // invalid; one left from an earlier target is cleared above once the
+                        // checks pass.
                         if (lblErrorResults.Text == Properties.Resources.ERROR_SOURCE_MATCHES_TARGET)
                         {
                             IsInValid = true;
@@ -1074,11 +1073,11 @@ namespace QuikProtect
                                 //Check the Drive/Model First.
                                 if (Source != null && Target != null)
                                 {
-                                    // A match needs the same first path part, and either the same
-                                    // first folder or a target that is the drive root. For
-                                    // example, source C:\Docs matches target C:\ and C:\Docs\Old,
-                                    // but not C:\Other. A source that is itself a drive root is
-                                    // never matched.
+                                    // A match needs the same first path part, and either one
+                                    // folder inside the other or a target that is the drive root.
+                                    // For example, source C:\Docs\A matches target C:\, C:\Docs and
+                                    // C:\Docs\A\Old, but not C:\Other or C:\Docs\B. A source that is
+                                    // itself a drive root is never matched.
                                     if (Source[0] == Target[0]) //Checking Drive Letters or Model Numbers of Connected devices
                                     {
                                         if (Source.Length >= 2 && Source[1] != null && Source[1] != String.Empty)
@@ -1087,7 +1086,8 @@ namespace QuikProtect
                                             {
                                                 if (Target[1] != null && Target[1] != String.Empty)
                                                 {
-                                                    if (Source[1] == Target[1])
+                                                    string sourcePath = sourceFolders[i].TrimEnd('\\') + "\\", targetPath = TargetFolder.TrimEnd('\\') + "\\";
+                                                    if (sourcePath.StartsWith(targetPath, StringComparison.Ordinal) || targetPath.StartsWith(sourcePath, StringComparison.Ordinal))
                                                     {
                                                         foundMatch = true;
                                                         break;

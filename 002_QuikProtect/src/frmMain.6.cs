@@ -39,6 +39,10 @@ namespace QuikProtect
                 System.Threading.Thread.Sleep(100);
                 calculateSize();
             }
+            else
+            {
+                timer1.Start();
+            }
         }
 
         /// <summary>
@@ -99,7 +103,7 @@ namespace QuikProtect
                 setBackupSize = dTmpSize.ToString("0.00") + " MB";
             }
 
-            if (dBackupSize > 1073741824.0)
+            if (dBackupSize >= 1073741824.0)
             {
                 dTmpSize = dBackupSize / 1073741824.0;
                 setBackupSize = dTmpSize.ToString("0.00") + " GB";
@@ -155,12 +159,16 @@ namespace QuikProtect
             }
         }
 
+        private ToolTip toolTipCalcSize;
+
         private void lblCalcSize_MouseHover(object sender, System.EventArgs e)
         {
             string myTip = QuikProtect.Properties.Resources.TextCalculateSize;
 
-            ToolTip toolTip1 = new ToolTip();
-            toolTip1.SetToolTip(lblCalcSize, myTip);
+            // One tip serves every hover.
+            if (toolTipCalcSize == null)
+                toolTipCalcSize = new ToolTip(components);
+            toolTipCalcSize.SetToolTip(lblCalcSize, myTip);
             lblCalcSize.Image = QuikProtect.Properties.Resources.calculate_ov;
         }
 
@@ -388,7 +396,8 @@ namespace QuikProtect
             }
             else
             {
-                sTargetLocation.Remove(sTargetLocation.LastIndexOf('\\'));
+                if (sTargetLocation.Contains("\\"))
+                    sTargetLocation = sTargetLocation.Remove(sTargetLocation.LastIndexOf('\\'));
 
                 MapDrive("P", sTargetLocation, backUpLocationTree1.targetUser, backUpLocationTree1.targetPass);
 
@@ -402,6 +411,9 @@ namespace QuikProtect
                 }
                 catch
                 {
+                    MessageBox.Show(sCurrentLanguage == "de" || sCurrentLanguage == "fr"
+                        ? "'" + sTargetLocation + "' " + QuikProtect.Properties.Resources.TextCannotFind + "." + QuikProtect.Properties.Resources.TextMakeSureItIsValid
+                        : QuikProtect.Properties.Resources.TextCannotFind + " '" + sTargetLocation + "'." + QuikProtect.Properties.Resources.TextMakeSureItIsValid, sTargetLocation, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
 
                 return;
