@@ -297,11 +297,10 @@ namespace QuikProtect
             // Listens for requests to restore the window.
             if (MaximizeWindow == null)
             {
-                // The listener binds to every network interface on port 27815, so the restore
-                // request can arrive from any host that can reach this port, not just the local
-                // machine. Only one instance can bind the port; a second bind fails inside the
-                // listener thread and ends that thread quietly.
-                serverSocket = new TcpListener(System.Net.IPAddress.Any, 27815);
+                // The listener binds to the loopback interface on port 27815, so the restore
+                // request can come only from this machine. Only one instance can bind the port; a
+                // second bind fails inside the listener thread and ends that thread quietly.
+                serverSocket = new TcpListener(System.Net.IPAddress.Loopback, 27815);
                 MaximizeWindow = new Thread(new ThreadStart(MaximizeWindowOperation));
                 MaximizeWindow.Start();
             }
@@ -500,18 +499,23 @@ namespace QuikProtect
                     // If the spirit is right...
                     if (data.CompareTo("MaximizeWindow") == 0)
                     {
-                        // And if the window is currently minimized...
-                        if (this.WindowState == System.Windows.Forms.FormWindowState.Minimized)
+                        // The window is touched only on its own thread.
+                        this.BeginInvoke(new MethodInvoker(delegate
                         {
-                            // Set the view to Home.
-                            this.Show();
-                            CurrentView = MyViews.HOME;
-                            checkCurrentView(CurrentView);
-                            this.WindowState = System.Windows.Forms.FormWindowState.Normal;
-                            this.Refresh();
-                            TopMost = false;
-                        }
+                            // And if the window is currently minimized...
+                            if (this.WindowState == System.Windows.Forms.FormWindowState.Minimized)
+                            {
+                                // Set the view to Home.
+                                this.Show();
+                                CurrentView = MyViews.HOME;
+                                checkCurrentView(CurrentView);
+                                this.WindowState = System.Windows.Forms.FormWindowState.Normal;
+                                this.Refresh();
+                                TopMost = false;
+                            }
+                        }));
                     }
+                    clientSocket.Close();
                 } // while(true) -- go back to listening.
             }
             catch (Exception e)

@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
@@ -50,6 +53,31 @@ namespace QuikProtect.Tests
             });
         }
 
+        [Fact]
+        public void RestoreRequestFromThisMachineBringsTheMinimizedWindowBackOnItsOwnThread()
+        {
+            OnWindow(form =>
+            {
+                TcpListener listener = (TcpListener)typeof(frmMain).GetField("serverSocket", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                Assert.Equal(IPAddress.Loopback, ((IPEndPoint)listener.LocalEndpoint).Address);
+
+                // A second window finds the port taken, and its listener ends without ending the program.
+                frmMain second = new frmMain(FormWindowState.Minimized, false);
+                Thread secondListener = (Thread)typeof(frmMain).GetField("MaximizeWindow", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(second);
+                Assert.True(secondListener.Join(10000));
+                second.Dispose();
+
+                // The request brings the Home view back, which Windows Forms allows only on the window's thread.
+                Click(form, "lblBackUpWhereBtn");
+                List<Thread> threads = new List<Thread>();
+                form.Controls["pnlHomePage"].VisibleChanged += (s, e) => threads.Add(Thread.CurrentThread);
+                using (TcpClient client = new TcpClient("127.0.0.1", 27815))
+                    client.GetStream().Write(Encoding.ASCII.GetBytes("MaximizeWindow"), 0, 14);
+                Assert.True(SpinWait.SpinUntil(() => { Application.DoEvents(); return form.WindowState == FormWindowState.Normal; }, 20000));
+                Assert.Equal(new[] { Thread.CurrentThread }, threads.Distinct());
+            }, FormWindowState.Minimized);
+        }
+
         static void Click(frmMain form, string control)
         {
             typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form.Controls.Find(control, true).Single(), new object[] { EventArgs.Empty });
@@ -62,7 +90,8 @@ namespace QuikProtect.Tests
         }
 
         // Shows the main window on a thread of its own, runs the job there and ends the window.
-        static void OnWindow(Action<frmMain> job)
+        // A minimized window is kept out of sight with its handle made, as in the tray.
+        static void OnWindow(Action<frmMain> job, FormWindowState state = FormWindowState.Normal)
         {
             // The window's network scan asks this machine only.
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Pribeza Corp\QuikProtect"))
@@ -73,8 +102,11 @@ namespace QuikProtect.Tests
                 frmMain form = null;
                 try
                 {
-                    form = new frmMain(FormWindowState.Normal, false);
-                    form.Show();
+                    form = new frmMain(state, false);
+                    if (state == FormWindowState.Minimized)
+                        form.Handle.ToString();
+                    else
+                        form.Show();
                     Application.DoEvents();
                     job(form);
                 }
