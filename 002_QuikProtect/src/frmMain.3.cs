@@ -435,7 +435,7 @@ namespace QuikProtect
                     }
                 }
 
-                if (retries > 0 && status == "running")
+                if (status == "running")
                 {
                     checkForChanges();
                     if (SettingsChanged == true)
@@ -500,6 +500,11 @@ namespace QuikProtect
                         maxRevisions = Convert.ToUInt32(drpMaxRevisions.SelectedItem.ToString());
                     }
                 }
+                else
+                {
+                    // A saved count that is not in the list is kept.
+                    maxRevisions = myRegSettings.MaxRevisions;
+                }
             }
             return maxRevisions;
         }
@@ -561,7 +566,8 @@ namespace QuikProtect
             #region checkTimesAndDays
 
             string[] time = convertTime((int)myRegSettings.CheckTime);
-            if (time[0].ToString() != "0")
+            // Days are saved only with a time, which may be 0 for midnight.
+            if (myRegSettings.CheckDays != 0)
             {
                 string clocktime = time[0].ToString() + ":" + time[1].ToString();
 
@@ -780,6 +786,7 @@ namespace QuikProtect
         private int getDays()
         {
             int i = 0;
+            this.myDays = 0;
             if (this.chkSunday.Checked == true)
             {
                 this.myDays |= frmMain.DaysOfWeek.Sun;
@@ -858,7 +865,8 @@ namespace QuikProtect
                 minutes = Convert.ToInt32(words[1]);
                 if (ampm == Properties.Resources.TextAM)
                 {
-                    i = (hours * 60) + minutes;
+                    // 12 AM is midnight, the start of the day.
+                    i = ((hours % 12) * 60) + minutes;
                 }
                 if (ampm == Properties.Resources.TextPM)
                 {
@@ -885,13 +893,16 @@ namespace QuikProtect
 
             hours = (minutes / 60);
             mins = (minutes % 60);
-            if (hours > 12)
+            if (hours >= 12)
             {
-                hours -= 12;
+                if (hours > 12)
+                    hours -= 12;
                 ampm = Properties.Resources.TextPM;
             }
             else
             {
+                if (hours == 0)
+                    hours = 12;
                 ampm = Properties.Resources.TextAM;
             }
             if (hours < 10)

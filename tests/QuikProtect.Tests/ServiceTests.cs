@@ -234,6 +234,46 @@ namespace QuikProtect.Tests
         }
 
         [Fact]
+        public void SavedScheduleAndRevisionsAreWhatTheWindowShows()
+        {
+            // Sunday and Monday at 1 PM, and a revision count the list does not offer.
+            settings.CopyOnSave = 0;
+            settings.CheckDays = 3;
+            settings.CheckTime = 780;
+            settings.MaxRevisions = 15;
+            Assert.True(settings.SaveRegOptions());
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(Key))
+                key.SetValue("DiscoveryAddress", "127.0.0.1");
+
+            frmMain form = new frmMain(FormWindowState.Minimized, false);
+            try
+            {
+                Call(form, "frmMain_Load", null, EventArgs.Empty);
+                ((CheckBox)Get(form, "chkMonday")).Checked = false;
+                ((ComboBox)Get(form, "drpOnTheHour")).SelectedItem = "12:00";
+                ((ComboBox)Get(form, "drpAmPm")).SelectedItem = "AM";
+                Assert.True((bool)Call(form, "saveRegSettings"));
+
+                Settings loaded = new Settings();
+                loaded.LoadRegOptions();
+                Assert.Equal(new uint[] { 1, 0, 15 }, new[] { loaded.CheckDays, loaded.CheckTime, loaded.MaxRevisions });
+
+                // Midnight is read back as the schedule it is, as the tray's Open does over a changed view.
+                ((RadioButton)Get(form, "radCopyOnSave")).Checked = true;
+                ((ComboBox)Get(form, "drpAmPm")).SelectedItem = "PM";
+                Call(form, "loadRegSettings");
+                Assert.True(((RadioButton)Get(form, "radCheckOnDay")).Checked);
+                Assert.Equal("12:00 AM", ((ComboBox)Get(form, "drpOnTheHour")).SelectedItem + " " + ((ComboBox)Get(form, "drpAmPm")).SelectedItem);
+            }
+            finally
+            {
+                ((TcpListener)Get(form, "serverSocket")).Stop();
+                ((Thread)Get(form, "MaximizeWindow")).Abort();
+                form.Dispose();
+            }
+        }
+
+        [Fact]
         public void CredentialsDialogMarksTheSecureInstallAndRestartsTheService()
         {
             settings.SecureInstalled = 0;
