@@ -621,7 +621,7 @@ namespace QuikProtect
             this.btnAddFolders.Text = global::QuikProtect.Properties.Resources.TextChange;
             this.btnAddFolders.UseVisualStyleBackColor = true;
             this.btnAddFolders.MouseLeave += new System.EventHandler(this.Button_MouseLeave);
-            this.btnAddFolders.MouseMove += new System.Windows.Forms.MouseEventHandler(this.Button_MouseUp);
+            this.btnAddFolders.MouseUp += new System.Windows.Forms.MouseEventHandler(this.Button_MouseUp);
             this.btnAddFolders.Click += new System.EventHandler(this.btnBrowse_Click);
             this.btnAddFolders.MouseDown += new System.Windows.Forms.MouseEventHandler(this.Button_MouseDown);
             this.btnAddFolders.MouseHover += new System.EventHandler(this.Button_MouseHover);
