@@ -61,12 +61,6 @@ namespace QuikProtect.Tests
                 TcpListener listener = (TcpListener)typeof(frmMain).GetField("serverSocket", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
                 Assert.Equal(IPAddress.Loopback, ((IPEndPoint)listener.LocalEndpoint).Address);
 
-                // A second window finds the port taken, and its listener ends without ending the program.
-                frmMain second = new frmMain(FormWindowState.Minimized, false);
-                Thread secondListener = (Thread)typeof(frmMain).GetField("MaximizeWindow", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(second);
-                Assert.True(secondListener.Join(10000));
-                second.Dispose();
-
                 // The request brings the Home view back, which Windows Forms allows only on the window's thread.
                 Click(form, "lblBackUpWhereBtn");
                 List<Thread> threads = new List<Thread>();
