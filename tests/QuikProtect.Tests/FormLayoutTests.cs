@@ -2,7 +2,10 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
@@ -49,6 +52,25 @@ namespace QuikProtect.Tests
                 // Mono's WebBrowser has no engine here, so the page it was given cannot be read back.
                 browser.Invoke(new Action(browser.Close));
             });
+        }
+
+        [Fact]
+        public void RestoreRequestFromThisMachineBringsTheMinimizedWindowBackOnItsOwnThread()
+        {
+            OnWindow(form =>
+            {
+                TcpListener listener = (TcpListener)Get(form, "serverSocket");
+                Assert.Equal(IPAddress.Loopback, ((IPEndPoint)listener.LocalEndpoint).Address);
+
+                // The request brings the Home view back, which Windows Forms allows only on the window's thread.
+                Click(form, "lblBackUpWhereBtn");
+                List<Thread> threads = new List<Thread>();
+                form.Controls["pnlHomePage"].VisibleChanged += (s, e) => threads.Add(Thread.CurrentThread);
+                using (TcpClient client = new TcpClient("127.0.0.1", 27815))
+                    client.GetStream().Write(Encoding.ASCII.GetBytes("MaximizeWindow"), 0, 14);
+                Assert.True(SpinWait.SpinUntil(() => { Application.DoEvents(); return form.WindowState == FormWindowState.Normal; }, 20000));
+                Assert.Equal(new[] { Thread.CurrentThread }, threads.Distinct());
+            }, FormWindowState.Minimized);
         }
 
         [Fact]
@@ -106,7 +128,8 @@ namespace QuikProtect.Tests
         }
 
         // Shows the main window on a thread of its own, runs the job there and ends the window.
-        static void OnWindow(Action<frmMain> job)
+        // A minimized window is kept out of sight with its handle made, as in the tray.
+        static void OnWindow(Action<frmMain> job, FormWindowState state = FormWindowState.Normal)
         {
             // The window's network scan asks this machine only.
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Pribeza Corp\QuikProtect"))
@@ -117,8 +140,11 @@ namespace QuikProtect.Tests
                 frmMain form = null;
                 try
                 {
-                    form = new frmMain(FormWindowState.Normal, false);
-                    form.Show();
+                    form = new frmMain(state, false);
+                    if (state == FormWindowState.Minimized)
+                        form.Handle.ToString();
+                    else
+                        form.Show();
                     Application.DoEvents();
                     job(form);
                 }
