@@ -341,23 +341,9 @@ namespace PVControlPointManagedLibrary
                 {
                     PVMediaItemListM itemList = server.GetItemsForRequest(result.RequestID, result.StartIndex, result.NumItems);
 
-                    m_resultsListMutex.WaitOne();
-                    // As in AddResultsToList, each Replace event carries the item it displaces.
-                    ArrayList oldItems = new ArrayList(itemList.Count);
-                    for (int i = 0; i < itemList.Count; i++)
-                    {
-                        oldItems.Add(GetItem(i + result.StartIndex));
-                    }
-                    m_resultsList.Insert(0, new PVLazyLoadedResultsEntry((uint)result.StartIndex, itemList));
-                    m_resultsListMutex.ReleaseMutex();
-
-                    m_loadedCount = -1;
-
-                    for (int i = 0; i < itemList.Count; i++)
-                    {
-                        raise_CollectionChanged(this,
-                            new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Replace, itemList[i], oldItems[i], i + result.StartIndex));
-                    }
+                    // The batch goes in as the user's own fetches do, with a Replace event for each
+                    // slot; a periodic batch never starts at index 0.
+                    AddResultsToList(itemList, (uint)result.StartIndex);
 
                     // The request and handler are cleared before the next step, so
                     // CheckPeriodicFetch can issue a new one.
