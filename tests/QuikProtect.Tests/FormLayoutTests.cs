@@ -59,7 +59,7 @@ namespace QuikProtect.Tests
         {
             OnWindow(form =>
             {
-                TcpListener listener = (TcpListener)Get(form, "serverSocket");
+                TcpListener listener = (TcpListener)ServiceTests.Get(form, "serverSocket");
                 Assert.Equal(IPAddress.Loopback, ((IPEndPoint)listener.LocalEndpoint).Address);
 
                 // The request brings the Home view back, which Windows Forms allows only on the window's thread.
@@ -78,9 +78,9 @@ namespace QuikProtect.Tests
         {
             OnWindow(form =>
             {
-                ((ArrayList)Get(form, "myBackUpFolders")).Add(@"C:\Docs\A");
-                ((CheckedListBox)Get(form, "clbBasicBackupSum")).Items.Add(@"C:\Docs\A");
-                BackUpLocationTree tree = (BackUpLocationTree)Get(form, "backUpLocationTree1");
+                ((ArrayList)ServiceTests.Get(form, "myBackUpFolders")).Add(@"C:\Docs\A");
+                ((CheckedListBox)ServiceTests.Get(form, "clbBasicBackupSum")).Items.Add(@"C:\Docs\A");
+                BackUpLocationTree tree = (BackUpLocationTree)ServiceTests.Get(form, "backUpLocationTree1");
                 tree.SavePath = @"C:\Docs\A\Old";
                 Click(form, "lblBackUpSummaryBtn");
                 Assert.True(form.validation());
@@ -104,16 +104,11 @@ namespace QuikProtect.Tests
                     answer.Tick += (s, e) => { foreach (Form box in new ArrayList(Application.OpenForms)) if (box.Modal) box.DialogResult = DialogResult.No; };
                     answer.Start();
                     Handler(form, "lblCalcSize_Click", EventArgs.Empty);
-                    Assert.True(((System.Windows.Forms.Timer)Get(form, "timer1")).Enabled);
-                    ((Label)Get(form, "lblSumWhereResult")).Text = String.Empty;
+                    Assert.True(((System.Windows.Forms.Timer)ServiceTests.Get(form, "timer1")).Enabled);
+                    ((Label)ServiceTests.Get(form, "lblSumWhereResult")).Text = String.Empty;
                     Handler(form, "openTargettoolStripMenuItem_Click", EventArgs.Empty);
                 }
             });
-        }
-
-        static object Get(frmMain form, string field)
-        {
-            return typeof(frmMain).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
         }
 
         static void Click(frmMain form, string control)
@@ -157,7 +152,7 @@ namespace QuikProtect.Tests
                     // The window's timers and its single-instance listener end with it.
                     if (form != null)
                     {
-                        ((System.Net.Sockets.TcpListener)typeof(frmMain).GetField("serverSocket", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).Stop();
+                        ((System.Net.Sockets.TcpListener)ServiceTests.Get(form, "serverSocket")).Stop();
                         form.Dispose();
                     }
                 }

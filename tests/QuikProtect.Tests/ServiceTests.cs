@@ -103,7 +103,7 @@ namespace QuikProtect.Tests
             return target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
         }
 
-        static object Get(object target, string field)
+        internal static object Get(object target, string field)
         {
             return target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
         }
