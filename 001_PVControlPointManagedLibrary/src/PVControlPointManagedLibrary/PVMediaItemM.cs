@@ -125,7 +125,7 @@ namespace PVControlPointManagedLibrary
 				{
 					PVMediaItem* p = m_pItem;
 					if(p != null)
-						res = new String((sbyte *)((IntPtr)p->get_Name()).ToPointer());
+						res = new String(p->get_Name());
 				}
 				return res;
 			}
@@ -155,7 +155,7 @@ namespace PVControlPointManagedLibrary
 				{
 					PVMediaItem* p = m_pItem;
 					if(p != null)
-						res = new String((sbyte *)((IntPtr)p->get_Artist()).ToPointer());
+						res = new String(p->get_Artist());
 				}
 				return res;
 			}
@@ -183,7 +183,7 @@ namespace PVControlPointManagedLibrary
 				{
 					PVMediaItem* p = m_pItem;
 					if(p != null)
-						res = new String((sbyte *)((IntPtr)p->get_Genre()).ToPointer());
+						res = new String(p->get_Genre());
 				}
 				return res;
 			}
@@ -211,7 +211,7 @@ namespace PVControlPointManagedLibrary
 				{
 					PVMediaItem* p = m_pItem;
 					if(p != null)
-						res = new String((sbyte *)((IntPtr)p->get_Album()).ToPointer());
+						res = new String(p->get_Album());
 				}
 				return res;
 			}
@@ -242,7 +242,7 @@ namespace PVControlPointManagedLibrary
 				{
 					PVMediaItem* p = m_pItem;
 					if(p != null)
-						res = new String((sbyte *)((IntPtr)p->get_Folder()).ToPointer());
+						res = new String(p->get_Folder());
 				}
 				return res;
 			}
@@ -261,7 +261,7 @@ namespace PVControlPointManagedLibrary
 				{
 					PVMediaItem* p = m_pItem;
 					if(p != null)
-						res = new String((sbyte *)((IntPtr)p->get_Description()).ToPointer());
+						res = new String(p->get_Description());
 				}
 				return res;
 			}
@@ -290,7 +290,7 @@ namespace PVControlPointManagedLibrary
 				{
 					PVMediaItem* p = m_pItem;
 					if(p != null)
-						res = new String((sbyte *)((IntPtr)p->get_Keywords()).ToPointer());
+						res = new String(p->get_Keywords());
 				}
 				return res;
 			}
@@ -318,7 +318,7 @@ namespace PVControlPointManagedLibrary
 				{
 					PVMediaItem* p = m_pItem;
 					if(p != null)
-						res = new String((sbyte *)((IntPtr)p->get_Creator()).ToPointer());
+						res = new String(p->get_Creator());
 				}
 					return res;
 			}
@@ -352,7 +352,7 @@ namespace PVControlPointManagedLibrary
 				{
 					PVMediaItem* p = m_pItem;
 					if(p != null)
-						res = new String((sbyte *)((IntPtr)p->get_Author()).ToPointer());
+						res = new String(p->get_Author());
 				}
 				return res;
 			}
@@ -372,7 +372,7 @@ namespace PVControlPointManagedLibrary
 				{
 					PVMediaItem* p = m_pItem;
 					if(p != null)
-						res = new String((sbyte *)((IntPtr)p->get_Composer()).ToPointer());
+						res = new String(p->get_Composer());
 				}
 				return res;
 			}
@@ -392,7 +392,7 @@ namespace PVControlPointManagedLibrary
 				{
 					PVMediaItem* p = m_pItem;
 					if(p != null)
-						res = new String((sbyte *)((IntPtr)p->get_Date()).ToPointer());
+						res = new String(p->get_Date());
 				}
 				return res;
 			}
@@ -471,7 +471,7 @@ namespace PVControlPointManagedLibrary
 				{
 					PVMediaItem* p = m_pItem;
 					if(p != null)
-						res = new String((sbyte *)((IntPtr)p->get_LastPlayedTime()).ToPointer());
+						res = new String(p->get_LastPlayedTime());
 				}
 				return res;
 			}
@@ -516,7 +516,7 @@ namespace PVControlPointManagedLibrary
 				{
 					PVMediaItem* p = m_pItem;
 					if(p != null)
-						res = new String((sbyte *)((IntPtr)p->get_FileType()).ToPointer());
+						res = new String(p->get_FileType());
 				}
 				return res;
 			}
@@ -531,7 +531,7 @@ namespace PVControlPointManagedLibrary
 				{
 					PVMediaItem* p = m_pItem;
 					if(p != null)
-						res = new String((sbyte *)((IntPtr)p->get_Resolution()).ToPointer());
+						res = new String(p->get_Resolution());
 				}
 				return res;
 			}
@@ -561,7 +561,7 @@ namespace PVControlPointManagedLibrary
 				{
 					PVMediaItem* p = m_pItem;
 					if(p != null)
-						res = new String((sbyte *)((IntPtr)p->getItemURI()).ToPointer());
+						res = new String(p->getItemURI());
 				}
 				return res;
 			}
@@ -576,7 +576,7 @@ namespace PVControlPointManagedLibrary
 				{
 					PVMediaItem* p = m_pItem;
 					if(p != null)
-						res = new String((sbyte *)((IntPtr)p->getThumbnailURI()).ToPointer());
+						res = new String(p->getThumbnailURI());
 				}
 				return res;
 			}
@@ -645,7 +645,7 @@ namespace PVControlPointManagedLibrary
 				{
 					PVMediaItem* p = m_pItem;
 					if(p != null)
-						res = new String((sbyte *)((IntPtr)p->getUniqueID()).ToPointer());
+						res = new String(p->getUniqueID());
 				}
 				return res;
 			}
@@ -676,7 +676,7 @@ namespace PVControlPointManagedLibrary
 				{
 					PVMediaItem* p = m_pItem;
 					if(p != null)
-						res = new String((sbyte *)((IntPtr)p->get_Mimetype()).ToPointer());
+						res = new String(p->get_Mimetype());
                 }
 				return res;
 			}

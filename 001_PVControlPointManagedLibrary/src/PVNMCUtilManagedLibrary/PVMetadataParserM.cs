@@ -64,7 +64,7 @@ namespace PVNMCUtilManagedLibrary
 				{
 					PVMetadataParser* pMetadataParser = m_pMetadataParser;
 					if(pMetadataParser != null)
-					    res = new String((sbyte*)((IntPtr)Module1.get_currentTitle(pMetadataParser)).ToPointer());
+					    res = new String(Module1.get_currentTitle(pMetadataParser));
                 }
 
 				return res;
@@ -80,7 +80,7 @@ namespace PVNMCUtilManagedLibrary
 				{
 					PVMetadataParser* pMetadataParser = m_pMetadataParser;
 					if(pMetadataParser != null)
-					    res = new String((sbyte*)((IntPtr)Module1.get_currentArtist(pMetadataParser)).ToPointer());
+					    res = new String(Module1.get_currentArtist(pMetadataParser));
                 }
 
 				return res;
@@ -96,7 +96,7 @@ namespace PVNMCUtilManagedLibrary
 				{
 					PVMetadataParser* pMetadataParser = m_pMetadataParser;
 					if(pMetadataParser != null)
-					    res = new String((sbyte*)((IntPtr)Module1.get_currentAlbum(pMetadataParser)).ToPointer());
+					    res = new String(Module1.get_currentAlbum(pMetadataParser));
 				}
 				return res;
 			}
@@ -111,7 +111,7 @@ namespace PVNMCUtilManagedLibrary
 				{
 					PVMetadataParser* pMetadataParser = m_pMetadataParser;
 					if(pMetadataParser != null)
-					    res = new String((sbyte*)((IntPtr)Module1.get_currentThumbnailURI(pMetadataParser)).ToPointer());
+					    res = new String(Module1.get_currentThumbnailURI(pMetadataParser));
                 }
 				return res;
 			}
@@ -134,7 +134,7 @@ namespace PVNMCUtilManagedLibrary
 					IntPtr p_szStrURL = Marshal.StringToHGlobalAnsi(strURL);
 					sbyte* p_int8_StrURLdata = (sbyte*)p_szStrURL.ToPointer();
 					// A null result from the native call is passed on as null rather than "".
-					sbyte* p_mimeType = (sbyte*)((IntPtr)Module1.getMimetypeForURL(m_pMetadataParser, p_int8_StrURLdata)).ToPointer();
+					sbyte* p_mimeType = Module1.getMimetypeForURL(m_pMetadataParser, p_int8_StrURLdata);
 					String result = null;
 					if (p_mimeType != null)
 						result = new string(p_mimeType);
