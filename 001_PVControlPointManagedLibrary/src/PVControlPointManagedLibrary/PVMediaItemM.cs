@@ -7,7 +7,6 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Collections.Generic;
 using System.Windows;
-using Marshal = System.Runtime.InteropServices.Marshal;
 
 
 namespace PVControlPointManagedLibrary

@@ -13,11 +13,11 @@ namespace PVControlPointManagedLibrary
     public unsafe class PVMediaRendererM : INotifyPropertyChanged, IDisposable
     {        
         #region pvmediarendererM
-		public virtual event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+		public virtual event PropertyChangedEventHandler PropertyChanged;
 
-		protected virtual void raise_PropertyChanged (System.Object value0, System.ComponentModel.PropertyChangedEventArgs value1)
+		protected virtual void raise_PropertyChanged (Object value0, PropertyChangedEventArgs value1)
 		{
-			System.ComponentModel.PropertyChangedEventHandler evnt = this.PropertyChanged;
+			PropertyChangedEventHandler evnt = this.PropertyChanged;
 			if (evnt!=null)
 				evnt(value0, value1);
 		}
@@ -419,7 +419,7 @@ namespace PVControlPointManagedLibrary
         public void Dispose()
         {
 		    Dispose(true);
-		    System.GC.SuppressFinalize(this);
+		    GC.SuppressFinalize(this);
         }
 
         #endregion

@@ -48,8 +48,8 @@ namespace PVControlPointManagedLibrary
                     IntPtr pTempURI = PVMediaItemM.PVMediaItem_getURI(tempContainer.m_pItem);
                     // Each URI byte is read as a signed byte, so bytes of 0x80 and above compare
                     // as negative numbers.
-                    sbyte strURI1 = (sbyte)System.Runtime.InteropServices.Marshal.ReadByte(pContainerURI);
-                    sbyte strURITempB = (sbyte)System.Runtime.InteropServices.Marshal.ReadByte(pTempURI);
+                    sbyte strURI1 = (sbyte)Marshal.ReadByte(pContainerURI);
+                    sbyte strURITempB = (sbyte)Marshal.ReadByte(pTempURI);
                     // A wrapper whose first URI byte is lower than the requested one is rejected
                     // without walking the strings.
                     if (strURITempB >= strURI1)
@@ -76,8 +76,8 @@ namespace PVControlPointManagedLibrary
                             // walk as soon as the existing URI's byte falls below the requested
                             // one.
                             pContainerURI += 1;
-                            strURITempB = (sbyte)System.Runtime.InteropServices.Marshal.ReadByte(new IntPtr(pContainerURI.ToInt64() + diff));
-                            strURI1 = (sbyte)System.Runtime.InteropServices.Marshal.ReadByte(pContainerURI);
+                            strURITempB = (sbyte)Marshal.ReadByte(new IntPtr(pContainerURI.ToInt64() + diff));
+                            strURI1 = (sbyte)Marshal.ReadByte(pContainerURI);
                             if (strURITempB < strURI1)
                                 break;
 
