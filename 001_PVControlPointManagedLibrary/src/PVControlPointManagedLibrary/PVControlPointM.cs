@@ -68,11 +68,11 @@ namespace PVControlPointManagedLibrary
 			return true;
 		}
 
-		protected void raise_ControlPointEvent(PVControlPointEventM value0)
+		protected void raise_ControlPointEvent(PVControlPointEventM args)
 		{
-			ControlPointEventHandler evnt = ControlPointEvent;
-			if (evnt != null)
-				evnt(value0);
+			ControlPointEventHandler handler = ControlPointEvent;
+			if (handler != null)
+				handler(args);
 		}
 
 		public static void StartLogging(String strLogFilename, uint flags, uint minimumMessageLevel)

@@ -845,12 +845,12 @@ namespace PVControlPointManagedLibrary
             remove { _PropertyChanged = (PropertyChangedEventHandler)Delegate.Remove(_PropertyChanged, value); }
         }
         [SpecialName]
-        protected virtual void raise_PropertyChanged(Object value0, PropertyChangedEventArgs value1)
+        protected virtual void raise_PropertyChanged(Object sender, PropertyChangedEventArgs args)
         {
             // Copying the handler first keeps it from turning null between the check and the call.
-            PropertyChangedEventHandler TmpEvnt = _PropertyChanged;
-            if (TmpEvnt != null)
-                TmpEvnt(value0, value1);
+            PropertyChangedEventHandler handler = _PropertyChanged;
+            if (handler != null)
+                handler(sender, args);
         }
         #endregion
 		

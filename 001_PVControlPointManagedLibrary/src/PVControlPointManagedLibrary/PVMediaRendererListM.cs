@@ -51,10 +51,10 @@ namespace PVControlPointManagedLibrary
 			if (app!=null)
 			{
 				PVMediaRendererListMAddDelegate proc = new PVMediaRendererListMAddDelegate(this.Add);
-				object[] args2 = { pRenderer };
+				object[] args = { pRenderer };
 				// BeginInvoke is asynchronous, so the renderer is not yet in the list when this
 				// returns; FindRenderer can miss it for a while.
-				app.Dispatcher.BeginInvoke(proc, args2);
+				app.Dispatcher.BeginInvoke(proc, args);
 			}
 		}
 
@@ -73,8 +73,8 @@ namespace PVControlPointManagedLibrary
 						if (app!=null)
 						{
 							PVMediaRendererListMRemoveDelegate proc = new PVMediaRendererListMRemoveDelegate(this.Remove);
-							object[] args2 = { pRenderer };
-							app.Dispatcher.BeginInvoke(proc, args2);
+							object[] args = { pRenderer };
+							app.Dispatcher.BeginInvoke(proc, args);
 						}
 
 						break;

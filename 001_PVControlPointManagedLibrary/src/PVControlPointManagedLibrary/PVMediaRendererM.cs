@@ -15,11 +15,11 @@ namespace PVControlPointManagedLibrary
         #region pvmediarendererM
 		public virtual event PropertyChangedEventHandler PropertyChanged;
 
-		protected virtual void raise_PropertyChanged (Object value0, PropertyChangedEventArgs value1)
+		protected virtual void raise_PropertyChanged (Object sender, PropertyChangedEventArgs args)
 		{
-			PropertyChangedEventHandler evnt = this.PropertyChanged;
-			if (evnt!=null)
-				evnt(value0, value1);
+			PropertyChangedEventHandler handler = this.PropertyChanged;
+			if (handler!=null)
+				handler(sender, args);
 		}
 
         private PVMediaRenderer* m_pRenderer;
@@ -257,11 +257,11 @@ namespace PVControlPointManagedLibrary
         /// Reads the event field twice, unlike HandleEvent, which takes a local copy before the
         /// null check.
         /// </summary>
-        protected void raise_MediaRendererEvent(PVMediaRendererM value0, PVMediaRendererEventM value1)
+        protected void raise_MediaRendererEvent(PVMediaRendererM sourceRenderer, PVMediaRendererEventM args)
         {
             if (MediaRendererEvent != null)
             {
-                MediaRendererEvent(value0, value1);
+                MediaRendererEvent(sourceRenderer, args);
             }
         }
 
@@ -287,10 +287,10 @@ namespace PVControlPointManagedLibrary
                 {
                     // Managed subscribers are notified before the property notifications below.
                     PVMediaRendererEventM eventM = new PVMediaRendererEventM(pEvent);
-                    MediaRendererEventHandler evnt = MediaRendererEvent;
-                    if (evnt != null)
+                    MediaRendererEventHandler handler = MediaRendererEvent;
+                    if (handler != null)
                     {
-                        evnt(this, eventM);
+                        handler(this, eventM);
                     }
 
                     switch (PVMediaRenderer.pvmediarendererEventGetType(pEvent))

@@ -51,10 +51,10 @@ namespace PVControlPointManagedLibrary
 			if (app!=null)
 			{
 				PVMediaServerListMAddDelegate proc = new PVMediaServerListMAddDelegate(this.Add);
-				object[] args2 = { pServer };
+				object[] args = { pServer };
 				// Invoke is synchronous, so the server is in the list when this returns, unlike
 				// the asynchronous BeginInvoke in the renderer list.
-				app.Dispatcher.Invoke(proc, args2);
+				app.Dispatcher.Invoke(proc, args);
 			}
 		}
 
@@ -73,8 +73,8 @@ namespace PVControlPointManagedLibrary
 						if (app!=null)
 						{
 							PVMediaServerListMRemoveDelegate proc = new PVMediaServerListMRemoveDelegate(this.Remove);
-							object[] args2 = { pServer };
-							app.Dispatcher.Invoke(proc, args2);
+							object[] args = { pServer };
+							app.Dispatcher.Invoke(proc, args);
 						}
 
 						break;
