@@ -245,7 +245,7 @@ PVMediaItem_delete (pItem);
         }
         public virtual int IndexOf(object item)
         {
-			return (int) (m_itemList.IndexOf ((PVMediaItemM)item));
+			return m_itemList.IndexOf ((PVMediaItemM)item);
         }
 
         public virtual void Insert(int index, object item)
@@ -423,8 +423,8 @@ PVMediaItem_delete (pItem);
 			if (m_itemList.Count == Count) {
 				retVal = true;
 			} else {
-				int curItem    = (int) m_itemList.Count;
-				int numItemsNeeded = (int) Count;
+				int curItem    = m_itemList.Count;
+				int numItemsNeeded = Count;
 				retVal = true;
 				if (curItem < numItemsNeeded) {
 					// Items are appended in index order starting at the current local count. The
@@ -627,9 +627,9 @@ PVMediaServerResult * pResult = PVMediaServerEvent_mediaServerResult (pEvent);
 if (pResult != null) {
 // The ID is read once so that cancelling and comparing use the same value. Setting it to -1
 // afterwards makes later results stop matching.
-int m_mediaTypesRequestIDHold = m_mediaTypesRequestID;
-if (PVMediaServerResult_requestID_get (pResult) == m_mediaTypesRequestIDHold) {
-PVMediaServer_cancel (m_pServer, m_mediaTypesRequestIDHold);
+int mediaTypesRequestID = m_mediaTypesRequestID;
+if (PVMediaServerResult_requestID_get (pResult) == mediaTypesRequestID) {
+PVMediaServer_cancel (m_pServer, mediaTypesRequestID);
 m_mediaTypesRequestID = -1;
 }
 PVMediaServerResult_delete (pResult);
@@ -646,8 +646,7 @@ if (PVMediaServerResult_requestID_get(pResult) == m_mediaTypesRequestID)
 // reports. Subscribers are then told through PropertyChanged.
 m_mediaTypesList = GetItemsForRequest(m_mediaTypesRequestID, 0, PVMediaServerResult_size_get(pResult));
 
-string s = "MediaTypesList";
-raise_PropertyChanged(this, new PropertyChangedEventArgs(s));
+raise_PropertyChanged(this, new PropertyChangedEventArgs("MediaTypesList"));
 }
 PVMediaServerResult_delete(pResult);
 }
