@@ -735,9 +735,9 @@ namespace PVControlPointManagedLibrary
 		
 		public void MetadataUpdated(uint metadataFields)
 		{
-			// Only bit 0x10000 of the field mask is handled, and it re-raises Thumbnail; other
-			// bits are ignored.
-			if ((metadataFields & 0x10000u) != 0)
+			// Only the ALBUM_ART_BYTES bit of the field mask is handled, and it re-raises
+			// Thumbnail; other bits are ignored.
+			if ((metadataFields & (uint)MEDIA_SERVER_FIELD_TYPE.ALBUM_ART_BYTES) != 0)
 			{
 				NotifyPropertyChanged("Thumbnail");
 			}
