@@ -48,11 +48,11 @@ namespace PVControlPointManagedLibrary
                     IntPtr pTempURI = PVMediaItemM.PVMediaItem_getURI(tempContainer.m_pItem);
                     // Each URI byte is read as a signed byte, so bytes of 0x80 and above compare
                     // as negative numbers.
-                    sbyte strURI1 = (sbyte)Marshal.ReadByte(pContainerURI);
-                    sbyte strURITempB = (sbyte)Marshal.ReadByte(pTempURI);
+                    sbyte requestedByte = (sbyte)Marshal.ReadByte(pContainerURI);
+                    sbyte existingByte = (sbyte)Marshal.ReadByte(pTempURI);
                     // A wrapper whose first URI byte is lower than the requested one is rejected
                     // without walking the strings.
-                    if (strURITempB >= strURI1)
+                    if (existingByte >= requestedByte)
                     {
                         // diff is the distance from the requested URI to the existing URI. It lets
                         // a single advancing pointer, pContainerURI, address both strings. For
@@ -61,11 +61,11 @@ namespace PVControlPointManagedLibrary
                         long diff = pTempURI.ToInt64() - pContainerURI.ToInt64();
                         // The walk continues only while the existing URI's byte is not greater
                         // than the requested URI's byte at the same offset.
-                        while(strURITempB <= strURI1)
+                        while(existingByte <= requestedByte)
                         {
                             // Reaching a zero byte in the existing URI inside the loop is the only
                             // way a match is recorded.
-                            if (strURITempB == 0)
+                            if (existingByte == 0)
                             {
                                 // we found it
                                 container = tempContainer;
@@ -76,9 +76,9 @@ namespace PVControlPointManagedLibrary
                             // walk as soon as the existing URI's byte falls below the requested
                             // one.
                             pContainerURI += 1;
-                            strURITempB = (sbyte)Marshal.ReadByte(new IntPtr(pContainerURI.ToInt64() + diff));
-                            strURI1 = (sbyte)Marshal.ReadByte(pContainerURI);
-                            if (strURITempB < strURI1)
+                            existingByte = (sbyte)Marshal.ReadByte(new IntPtr(pContainerURI.ToInt64() + diff));
+                            requestedByte = (sbyte)Marshal.ReadByte(pContainerURI);
+                            if (existingByte < requestedByte)
                                 break;
 
                         }
