@@ -26,7 +26,7 @@ namespace PVNMCUtilManagedLibrary
                 IntPtr p_szMetadata = Marshal.StringToHGlobalAnsi(strMetadata);
                 unsafe
                 {
-				    sbyte* p_METADATAdata = (sbyte*)p_szMetadata.ToPointer();
+				    sbyte* p_metadataData = (sbyte*)p_szMetadata.ToPointer();
 				    // Raw storage is allocated first and the constructor runs in place; the flag
 				    // lets the finally block free that storage only if construction threw.
 				    PVMetadataParser* pNewParser = (PVMetadataParser*)Module1.@new((uint)sizeof(PVMetadataParser));
@@ -34,7 +34,7 @@ namespace PVNMCUtilManagedLibrary
 				    try
 				    {
 					    if (pNewParser != null)
-						    m_pMetadataParser = Module1.ConstructMetadataParser(pNewParser, p_METADATAdata);
+						    m_pMetadataParser = Module1.ConstructMetadataParser(pNewParser, p_metadataData);
 					    else
 						    m_pMetadataParser = null;
 					    constructed = true;
@@ -132,9 +132,9 @@ namespace PVNMCUtilManagedLibrary
 				unsafe
 				{
 					IntPtr p_szStrURL = Marshal.StringToHGlobalAnsi(strURL);
-					sbyte* p_int8_StrURLdata = (sbyte*)p_szStrURL.ToPointer();
+					sbyte* p_StrURLData = (sbyte*)p_szStrURL.ToPointer();
 					// A null result from the native call is passed on as null rather than "".
-					sbyte* p_mimeType = Module1.getMimetypeForURL(m_pMetadataParser, p_int8_StrURLdata);
+					sbyte* p_mimeType = Module1.getMimetypeForURL(m_pMetadataParser, p_StrURLData);
 					String result = null;
 					if (p_mimeType != null)
 						result = new string(p_mimeType);
