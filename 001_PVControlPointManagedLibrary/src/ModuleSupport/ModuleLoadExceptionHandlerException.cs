@@ -40,30 +40,30 @@ namespace ModuleSupport
 		/// </summary>
 		public override string ToString()
 		{
-			string text;
+			string innerText;
 			if (this.InnerException != null)
 			{
-				text = this.InnerException.ToString();
+				innerText = this.InnerException.ToString();
 			}
 			else
 			{
-				text = string.Empty;
+				innerText = string.Empty;
 			}
-			string text2;
+			string nestedText;
 			if (this.NestedException != null)
 			{
-				text2 = this.NestedException.ToString();
+				nestedText = this.NestedException.ToString();
 			}
 			else
 			{
-				text2 = string.Empty;
+				nestedText = string.Empty;
 			}
 			return string.Format(formatString, new object[]
 			{
 				this.GetType(),
 				(this.Message != null) ? this.Message : string.Empty,
-				text,
-				text2
+				innerText,
+				nestedText
 			});
 		}
 

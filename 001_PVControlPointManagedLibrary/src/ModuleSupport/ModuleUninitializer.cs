@@ -31,19 +31,19 @@ namespace ModuleSupport
 		[SecuritySafeCritical]
 		internal void AddHandler(EventHandler handler)
 		{
-			bool flag = false;
+			bool lockTaken = false;
 			RuntimeHelpers.PrepareConstrainedRegions();
 			try
 			{
 				RuntimeHelpers.PrepareConstrainedRegions();
-				Monitor.Enter(ModuleUninitializer.@lock, ref flag);
+				Monitor.Enter(ModuleUninitializer.@lock, ref lockTaken);
 				// Preparing the handler when it is added lets it run at unload without JIT work.
 				RuntimeHelpers.PrepareDelegate(handler);
 				this.Push(handler);
 			}
 			finally
 			{
-				if (flag)
+				if (lockTaken)
 				{
 					Monitor.Exit(ModuleUninitializer.@lock);
 				}
@@ -54,12 +54,12 @@ namespace ModuleSupport
 		[PrePrepareMethod]
 		private void SingletonDomainUnload(object source, EventArgs arguments)
 		{
-			bool flag = false;
+			bool lockTaken = false;
 			RuntimeHelpers.PrepareConstrainedRegions();
 			try
 			{
 				RuntimeHelpers.PrepareConstrainedRegions();
-				Monitor.Enter(ModuleUninitializer.@lock, ref flag);
+				Monitor.Enter(ModuleUninitializer.@lock, ref lockTaken);
 				// A Stack enumerates last-pushed first, so handlers run in reverse order of
 				// registration.
 				IEnumerator enumerator = this.GetEnumerator();
@@ -72,8 +72,7 @@ namespace ModuleSupport
 				}
 				finally
 				{
-					IEnumerator enumerator2 = enumerator;
-					IDisposable disposable = enumerator2 as IDisposable;
+					IDisposable disposable = enumerator as IDisposable;
 					if (disposable != null)
 					{
 						disposable.Dispose();
@@ -82,7 +81,7 @@ namespace ModuleSupport
 			}
 			finally
 			{
-				if (flag)
+				if (lockTaken)
 				{
 					Monitor.Exit(ModuleUninitializer.@lock);
 				}
