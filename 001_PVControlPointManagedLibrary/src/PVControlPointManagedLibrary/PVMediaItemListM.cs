@@ -7,7 +7,7 @@ namespace PVControlPointManagedLibrary
     /// One-byte bool return, so the native side must declare its callback accordingly.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    public delegate bool PVMediaItemListMRemoveDelegate(PVMediaItemM p0);
+    public delegate bool PVMediaItemListMRemoveDelegate(PVMediaItemM item);
 
-    public delegate void PVMediaItemListMAddDelegate(PVMediaItemM p0);
+    public delegate void PVMediaItemListMAddDelegate(PVMediaItemM item);
   }

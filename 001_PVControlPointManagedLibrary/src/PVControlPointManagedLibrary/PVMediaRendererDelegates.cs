@@ -9,9 +9,9 @@ namespace PVControlPointManagedLibrary
     /// four-byte int.
     /// </summary>
     [return : MarshalAs(UnmanagedType.U1)]
-    public delegate bool PVMediaRendererListMRemoveDelegate(PVMediaRendererM p0);
+    public delegate bool PVMediaRendererListMRemoveDelegate(PVMediaRendererM renderer);
 
-    public delegate void PVMediaRendererListMAddDelegate(PVMediaRendererM p0);
+    public delegate void PVMediaRendererListMAddDelegate(PVMediaRendererM renderer);
 
     public delegate void MediaRendererEventHandler(PVMediaRendererM Renderer,PVMediaRendererEventM ev);
 

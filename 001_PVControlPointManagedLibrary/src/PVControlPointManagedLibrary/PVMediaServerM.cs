@@ -11,9 +11,9 @@ namespace PVControlPointManagedLibrary
     /// The return is marshalled as a one-byte bool to match the native callback signature.
     /// </summary>
     [return:MarshalAs(UnmanagedType.U1)]
-    public delegate bool PVMediaServerListMRemoveDelegate(PVMediaServerM p0);
+    public delegate bool PVMediaServerListMRemoveDelegate(PVMediaServerM server);
 
-    public delegate void PVMediaServerListMAddDelegate(PVMediaServerM p0);
+    public delegate void PVMediaServerListMAddDelegate(PVMediaServerM server);
 
     public unsafe partial class PVMediaServerM
     {
