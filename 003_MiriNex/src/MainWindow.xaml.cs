@@ -1021,14 +1021,14 @@ namespace MiriNex
 
         private void helpButton_Click(object sender, RoutedEventArgs e)
         {
-            string currentDir = System.AppDomain.CurrentDomain.BaseDirectory;
+            string currentDir = AppDomain.CurrentDomain.BaseDirectory;
             string helpUrl = currentDir + @"\Help\en-US\index.html";
             System.Diagnostics.Process.Start(helpUrl);
         }
         
         private void settingsButton_Click(object sender, RoutedEventArgs e)
         {
-            var dlg = new MiriNex.SettingsDialog();
+            var dlg = new SettingsDialog();
             dlg.MaxCopySize = this.m_maxCopySize;
             dlg.Owner = this;
             var bRes = dlg.ShowDialog();
@@ -1083,7 +1083,7 @@ namespace MiriNex
             // A null sort criteria is sent as an empty string.
             return server.Browse(strParentID, startIndex, numItemsRequested, 
                 pageSize, preFetchSize, 
-                PVControlPointManagedLibrary.MEDIA_SERVER_CHILD_TYPE.ALL, 
+                MEDIA_SERVER_CHILD_TYPE.ALL, 
                 requestedData, strSortCriteria == null ? "" : strSortCriteria ); 
         }
 
