@@ -232,13 +232,13 @@ namespace QuikProtect
             {
                 if (e.Button == MouseButtons.Left)
                 {
-                    if (sysTrayIcon.Icon == systrayIconList[4])
+                    if (sysTrayIcon.Icon == systrayIconList[RED])
                     {
                         if (activityBalloon != null && !activityBalloon.IsDisposed)
                         {
                             activityBalloon.checkErrors();
                         }
-                        sysTrayIcon.Icon = (System.Drawing.Icon)systrayIconList[0];
+                        sysTrayIcon.Icon = (System.Drawing.Icon)systrayIconList[BLUE];
                         picHomeCurrentStatus.Image = QuikProtect.Properties.Resources.logoblue1;
                         picHomeCurrentStatus.Refresh();
                         return;
@@ -329,7 +329,7 @@ namespace QuikProtect
         {
             timerBalloon.Stop();
 
-            if (sysTrayIcon.Icon != systrayIconList[4] && !timerBalloon.Enabled)
+            if (sysTrayIcon.Icon != systrayIconList[RED] && !timerBalloon.Enabled)
             {
                 timerBalloon.Start();
             }
@@ -354,9 +354,9 @@ namespace QuikProtect
 
             timerBalloon.Stop();
 
-            if (sysTrayIcon.Icon == systrayIconList[4])
+            if (sysTrayIcon.Icon == systrayIconList[RED])
             {
-                sysTrayIcon.Icon = (System.Drawing.Icon)systrayIconList[0];
+                sysTrayIcon.Icon = (System.Drawing.Icon)systrayIconList[BLUE];
                 picHomeCurrentStatus.Image = QuikProtect.Properties.Resources.logoblue1;
                 picHomeCurrentStatus.Refresh();
             }

@@ -426,9 +426,9 @@ namespace QuikProtect
                         sysTrayIcon.Text = "QuikProtect: " + Properties.Resources.TextStatusEnabled;
                         // Index 4 is the error icon; while it is showing, the enabled state does
                         // not replace it with the normal icon (index 0).
-                        if ((Icon)systrayIconList[4] != sysTrayIcon.Icon)
+                        if ((Icon)systrayIconList[RED] != sysTrayIcon.Icon)
                         {
-                            sysTrayIcon.Icon = (Icon)systrayIconList[0];
+                            sysTrayIcon.Icon = (Icon)systrayIconList[BLUE];
                             picHomeCurrentStatus.Image = Properties.Resources.logoblue1;
                             picHomeCurrentStatus.Refresh();
 
@@ -444,7 +444,7 @@ namespace QuikProtect
                     sysTrayIcon.Text = "QuikProtect: " + Properties.Resources.TextStatusDisabled;
                     // Icon indexes used in this form: 0 enabled, 1 disabled, 2 paused, 3 the
                     // animation frame, 4 error.
-                    sysTrayIcon.Icon = (Icon)systrayIconList[1];
+                    sysTrayIcon.Icon = (Icon)systrayIconList[GRAY];
                     picHomeCurrentStatus.Image = Properties.Resources.logogray1;
                     picHomeCurrentStatus.Refresh();
                     break;
@@ -457,7 +457,7 @@ namespace QuikProtect
                     reCopyAllToolStripMenuItem.Enabled = false;
                     backupNowToolStripMenuItem.Enabled = false;
                     sysTrayIcon.Text = "QuikProtect: " + Properties.Resources.TextPaused;
-                    sysTrayIcon.Icon = (Icon)systrayIconList[2];
+                    sysTrayIcon.Icon = (Icon)systrayIconList[YELLOW];
                     picHomeCurrentStatus.Image = Properties.Resources.logoyellow1;
                     picHomeCurrentStatus.Refresh();
                     break;
@@ -554,7 +554,7 @@ namespace QuikProtect
                     //COPYING NOW
                     if ((result.Contains("status = 1")) || (isPaused == true))
                     {
-                        if ((Icon)systrayIconList[4] != sysTrayIcon.Icon)
+                        if ((Icon)systrayIconList[RED] != sysTrayIcon.Icon)
                         {
                             if (!isPaused)
                                 sysTrayIcon.Text = "QuikProtect: " + Properties.Resources.TextCopying;
@@ -699,7 +699,7 @@ namespace QuikProtect
 
                                 // Setting the error icon also stops ENABLED and AnimateIcon from
                                 // replacing it on later ticks.
-                                sysTrayIcon.Icon = (Icon)systrayIconList[4];
+                                sysTrayIcon.Icon = (Icon)systrayIconList[RED];
                                 sysTrayIcon.Text = Properties.Resources.TextQuikProtect + ": " + Properties.Resources.TextError;
                                 picHomeCurrentStatus.Image = Properties.Resources.logored1;
                                 picHomeCurrentStatus.Refresh();
@@ -1110,21 +1110,21 @@ namespace QuikProtect
             reCopyAllToolStripMenuItem.Enabled = false;
             // No animation plays while the error icon (4) or the paused icon (2) is showing, so
             // those states stay visible.
-            if ((Icon)systrayIconList[4] != sysTrayIcon.Icon && (Icon)systrayIconList[2] != sysTrayIcon.Icon)
+            if ((Icon)systrayIconList[RED] != sysTrayIcon.Icon && (Icon)systrayIconList[YELLOW] != sysTrayIcon.Icon)
             {
                 for (int i = 2; i > 0; i--)
                 {
-                    sysTrayIcon.Icon = (Icon)systrayIconList[3];
+                    sysTrayIcon.Icon = (Icon)systrayIconList[GREEN];
                     picHomeCurrentStatus.Image = Properties.Resources.logogreen1;
                     picHomeCurrentStatus.Refresh();
                     // Two blinks of 50 ms each, about 200 ms in all, block the UI thread.
                     System.Threading.Thread.Sleep(50);
-                    sysTrayIcon.Icon = (Icon)systrayIconList[0];
+                    sysTrayIcon.Icon = (Icon)systrayIconList[BLUE];
                     picHomeCurrentStatus.Image = Properties.Resources.logoblue1;
                     picHomeCurrentStatus.Refresh();
                     System.Threading.Thread.Sleep(50);
                 }
-                sysTrayIcon.Icon = (Icon)systrayIconList[0];
+                sysTrayIcon.Icon = (Icon)systrayIconList[BLUE];
                 picHomeCurrentStatus.Image = Properties.Resources.logoblue1;
                 picHomeCurrentStatus.Refresh();
                 sysTrayIcon.Text = Properties.Resources.TextQuikProtect + ": " + Properties.Resources.TextStatusEnabled;
