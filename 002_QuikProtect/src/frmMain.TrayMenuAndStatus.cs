@@ -37,13 +37,12 @@ namespace QuikProtect
         /// </summary>
         public void loadBasicBackupList()
         {
-            ArrayList tmpList = new ArrayList();
-            tmpList = customTreeView1.getBackUpFolders;
+            ArrayList currentFolders = customTreeView1.getBackUpFolders;
 
             // The list is rebuilt when the folder selection differs from the cached copy, or when
             // the summary list is still empty (for example on the first load), even if nothing
             // changed.
-            if (!compareArrays(myBackUpFolders, tmpList) || this.clbBasicBackupSum.Items.Count == 0)
+            if (!compareArrays(myBackUpFolders, currentFolders) || this.clbBasicBackupSum.Items.Count == 0)
             {
                 this.clbBasicBackupSum.Items.Clear();
                 backupListChanged = true;
@@ -505,13 +504,11 @@ namespace QuikProtect
                     bool isPaused = false;
                     string result = string.Empty;
                     string errResult = string.Empty;
-                    string errMessage = string.Empty;
                     string errFields = string.Empty;
                     string statusCheck = myRegSettings.sendServiceCommand("CopyEngineStatus");
 
                     string pauseResult = myRegSettings.sendServiceCommand("GetPauseState");
                     string fileName = string.Empty;
-                    string tmpMessage = string.Empty;
 
                     // The running state is set only when the status reply contains "status" and
                     // the pause reply contains "Pause=0"; a "false" status or "Pause=1" then
@@ -536,12 +533,11 @@ namespace QuikProtect
                     // The status is queried a second time so the file name comes from the newest
                     // reply.
                     result = myRegSettings.sendServiceCommand("CopyEngineStatus");
-                    tmpMessage = result;
-                    if (tmpMessage.Contains("\n"))
+                    if (result.Contains("\n"))
                     {
                         // The file being copied is everything after the first newline of the
                         // reply; a reply of only " \n" counts as no file.
-                        fileName = tmpMessage.Substring(tmpMessage.IndexOf('\n') + 1);
+                        fileName = result.Substring(result.IndexOf('\n') + 1);
                         
 
                         
@@ -630,11 +626,10 @@ namespace QuikProtect
                     if (isPaused == false)
                     {
                         errResult = myRegSettings.sendServiceCommand("GetLastCopyError");
-                        errMessage = errResult;
-                        if (errMessage.Contains("\n"))
+                        if (errResult.Contains("\n"))
                         {
                             // Error fields are the text after the first newline of the reply.
-                            errFields = errMessage.Substring(errMessage.IndexOf('\n') + 1);
+                            errFields = errResult.Substring(errResult.IndexOf('\n') + 1);
 
                             if (errFields.Contains("\n"))
                             {
@@ -663,7 +658,7 @@ namespace QuikProtect
                                 // The 3-character "<*>" marker is cut out and the text on both
                                 // sides is joined.
                                 string second = errFields.Substring(errFields.IndexOf("<*>") + 3);
-                                string result2 = first + second;
+                                string completeMessage = first + second;
 
                                 this.reCopyAllToolStripMenuItem.Enabled = true;
                                 this.backupNowToolStripMenuItem.Enabled = true;
@@ -672,7 +667,7 @@ namespace QuikProtect
                                 {
                                     if (activityBalloon.IsDisposed == false)
                                     {
-                                        activityBalloon.message(result2, "copy complete");
+                                        activityBalloon.message(completeMessage, "copy complete");
 
                                         activityBalloon.Visible = true;
                                         // ClearLastCopyError makes the service drop the message,
@@ -907,10 +902,7 @@ namespace QuikProtect
 
 
 
-            string noScriptFileName = (string)URL;
-
-
-            myBrowser.loadURL(noScriptFileName);
+            myBrowser.loadURL((string)URL);
 
             myBrowser.ShowDialog();
             myBrowser.Dispose();
