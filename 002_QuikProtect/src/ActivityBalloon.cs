@@ -40,7 +40,7 @@ namespace QuikProtect
 		string engineStatus = string.Empty;
 
 		private delegate void CloseThisForm();
-		private delegate void SetTextCallback(string text1, string text2);
+		private delegate void SetTextCallback(string msg, string status);
 		#endregion Form Data
 
 		#region Windows Generated Code

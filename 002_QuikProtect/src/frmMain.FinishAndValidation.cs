@@ -68,12 +68,12 @@ namespace QuikProtect
                     }//end if
                     if (TargetVerified == true)
                     {
-                        // The views are numbered in the order of the setup steps, and view 5 and
+                        // The views are numbered in the order of the setup steps, and SUMMARY and
                         // above are not advanced past. For example, WHERE moves to the next view,
-                        // while the view numbered 5 stays where it is.
-                        if ((int)CurrentView < 5)
+                        // while SUMMARY stays where it is.
+                        if (CurrentView < MyViews.SUMMARY)
                         {   //Change current view, only if current view is is less than the custom view (While setting up quikprotect)
-                            CurrentView = (MyViews)((int)CurrentView + 1);
+                            CurrentView = CurrentView + 1;
                         }//end if
                         checkCurrentView(CurrentView);
                         lblChkDaysVerify.Visible = false;
@@ -81,9 +81,9 @@ namespace QuikProtect
                 }
                 else
                 {
-                        if ((int)CurrentView < 5)
+                        if (CurrentView < MyViews.SUMMARY)
                         {   //Change current view, only if current view is is less than the custom view (While setting up quikprotect)
-                            CurrentView = (MyViews)((int)CurrentView + 1);
+                            CurrentView = CurrentView + 1;
                         }//end if
                         checkCurrentView(CurrentView);
                         lblChkDaysVerify.Visible = false;

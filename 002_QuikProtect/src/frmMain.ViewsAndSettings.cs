@@ -143,7 +143,7 @@ namespace QuikProtect
         {
 
             this.Cursor = System.Windows.Forms.Cursors.WaitCursor;
-            string temp;
+            string serviceStatus;
             switch (CurrentView)
             {
                 case MyViews.HOME:
@@ -152,10 +152,10 @@ namespace QuikProtect
                     //We should make sure that the Service Status is
                     //Updated before we check it.
                     timer1.Stop();
-                    temp = myRegSettings.getServiceStatus();
+                    serviceStatus = myRegSettings.getServiceStatus();
                     timer1.Start();
 
-                    if (temp == "stopped")
+                    if (serviceStatus == "stopped")
                     {
                         //Then we need to allow users to turn it on again.
                         btnStart.Text = Properties.Resources.TextFinish;
