@@ -58,7 +58,7 @@ namespace QuikProtect
         public bool disableQuikProtect()
         {
             bool ret = false;
-            ServiceController x = null;
+            ServiceController service = null;
             if(Program.debugSettings == true || Program.debug == true)
                 debugging = true;
 
@@ -66,13 +66,13 @@ namespace QuikProtect
             {
                 if (findService())
                 {
-                    x = new System.ServiceProcess.ServiceController("QPCopyEngine");
-                    if ((x != null) && (x.Status == ServiceControllerStatus.Running))
+                    service = new System.ServiceProcess.ServiceController("QPCopyEngine");
+                    if ((service != null) && (service.Status == ServiceControllerStatus.Running))
                     {
-                        x.Stop();
+                        service.Stop();
                         // Waits without a time limit until the service reports Stopped. The start
                         // mode is changed only after that.
-                        x.WaitForStatus(System.ServiceProcess.ServiceControllerStatus.Stopped);
+                        service.WaitForStatus(System.ServiceProcess.ServiceControllerStatus.Stopped);
                         ret = true;
 
                         string serviceName = "QPCopyEngine";
@@ -113,8 +113,8 @@ namespace QuikProtect
             }
             finally
             {
-                if (x != null)
-                    x.Close();
+                if (service != null)
+                    service.Close();
             }
             return ret;
         }
@@ -224,28 +224,28 @@ namespace QuikProtect
         public bool enableQuikProtect()
         {
             bool ret = false;
-            ServiceController x = null;
+            ServiceController service = null;
             try
             {
                 if (findService())
                 {
 
-                    x = new System.ServiceProcess.ServiceController("QPCopyEngine");
-                    if (x != null && x.Status == ServiceControllerStatus.Stopped)
+                    service = new System.ServiceProcess.ServiceController("QPCopyEngine");
+                    if (service != null && service.Status == ServiceControllerStatus.Stopped)
                     {
-                        x.Start();
+                        service.Start();
                         // Refresh is required because ServiceController caches Status until
                         // refreshed.
-                        x.Refresh();
-                        string strStatus = x.Status.ToString();
+                        service.Refresh();
+                        string strStatus = service.Status.ToString();
 
                         //Wait till status is no longer start pending
                         int tries = 10;
                         while ((strStatus == ServiceControllerStatus.Stopped.ToString() || strStatus == ServiceControllerStatus.StartPending.ToString()) && tries > 0)
                         {
                             Thread.Sleep(250);
-                            x.Refresh();
-                            strStatus = x.Status.ToString();
+                            service.Refresh();
+                            strStatus = service.Status.ToString();
                             tries--;
                         }
    
@@ -289,8 +289,8 @@ namespace QuikProtect
             }
             finally
             {
-                if (x != null)
-                    x.Close();
+                if (service != null)
+                    service.Close();
             }
             return ret;
         }
@@ -320,17 +320,17 @@ namespace QuikProtect
         public string getServiceStatus()
         {
             string ret = string.Empty;
-            ServiceController x = null;
+            ServiceController service = null;
             try
             {
                 if (findService())
                 {
-                    x = new System.ServiceProcess.ServiceController("QPCopyEngine");
-                    if (x != null)
+                    service = new System.ServiceProcess.ServiceController("QPCopyEngine");
+                    if (service != null)
                     {
-                        if (x.Status == ServiceControllerStatus.Running)
+                        if (service.Status == ServiceControllerStatus.Running)
                             ret = "running";
-                        if (x.Status == ServiceControllerStatus.Stopped)
+                        if (service.Status == ServiceControllerStatus.Stopped)
                             ret = "stopped";
                     }
                 }
@@ -340,8 +340,8 @@ namespace QuikProtect
             }
             finally
             {
-                if (x != null)
-                    x.Close();
+                if (service != null)
+                    service.Close();
             }
 
             return ret;
