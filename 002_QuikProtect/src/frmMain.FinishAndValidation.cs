@@ -193,18 +193,18 @@ namespace QuikProtect
                 #region "ServiceStart"
                 // The service status is compared with the literal strings "stopped" and "running".
                 // Any other reply skips the pause, save and restart steps entirely.
-                string isRunning = myRegSettings.getServiceStatus();
-                if (isRunning == "stopped")
+                string serviceStatus = myRegSettings.getServiceStatus();
+                if (serviceStatus == "stopped")
                 {
                     //start the QuikProtectService
                     myRegSettings.enableQuikProtect();
 
                     //Now get the status of the service so that we know it is running.
-                    isRunning = myRegSettings.getServiceStatus();
+                    serviceStatus = myRegSettings.getServiceStatus();
                 }//end if
                 // Settings are saved only while the service reports "running". If starting it does
                 // not bring it to "running", nothing is written here.
-                if (isRunning == "running")
+                if (serviceStatus == "running")
                 {
                     //We need to stop the service if it is not paused already.
                     
@@ -234,14 +234,14 @@ namespace QuikProtect
                     #endregion "ServiceStart"
                     
                     //Save settings to the registry, and check to see if they saved before moving on.. 
-                    bool WriteToRegistry = saveRegSettings();
+                    bool settingsSaved = saveRegSettings();
                     int regWrite = 5; //try 5 times to save to the registry
                     // Each failed save is retried up to 5 more times with a 100 ms pause, so the
                     // loop gives up after about half a second and the code carries on even if the
                     // last save still failed.
-                    while (WriteToRegistry == false && regWrite > 0)
+                    while (settingsSaved == false && regWrite > 0)
                     {
-                        WriteToRegistry = saveRegSettings();
+                        settingsSaved = saveRegSettings();
                         regWrite--;
                         System.Threading.Thread.Sleep(100);
                     }//end while

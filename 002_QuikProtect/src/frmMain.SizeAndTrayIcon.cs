@@ -59,27 +59,27 @@ namespace QuikProtect
 
             lblBackUpSize.Refresh();
 
-            System.Collections.ArrayList myArrSize = new System.Collections.ArrayList();
+            System.Collections.ArrayList checkedFolders = new System.Collections.ArrayList();
 
-            for (int ii = 0; ii < clbBasicBackupSum.Items.Count; ii++)
+            for (int i = 0; i < clbBasicBackupSum.Items.Count; i++)
             {
-                if (clbBasicBackupSum.GetItemChecked(ii))
+                if (clbBasicBackupSum.GetItemChecked(i))
                 {
-                    string sTmpSizeItem = clbBasicBackupSum.Items[ii].ToString();
-                    myArrSize.Add(sTmpSizeItem);
+                    string sTmpSizeItem = clbBasicBackupSum.Items[i].ToString();
+                    checkedFolders.Add(sTmpSizeItem);
                 }
             }
 
             dBackupSize = 0.00;
             dTmpSize = 0.00;
 
-            for (int jj = 0; jj < myArrSize.Count; jj++)
+            for (int i = 0; i < checkedFolders.Count; i++)
             {
                 // Reset per folder because getBackupSize keeps adding to this field.
                 dTmpSize = 0.00;
                 DirectoryInfo myDirInfo;
 
-                string arrayVal = myArrSize[jj].ToString();
+                string arrayVal = checkedFolders[i].ToString();
 
                 myDirInfo = new DirectoryInfo(arrayVal);
 

@@ -593,7 +593,7 @@ namespace QuikProtect
                 int j = 0;
                 j = (int)myRegSettings.CheckEveryXmin;
 
-                i = getMinutes((int)myRegSettings.CheckEveryXmin);
+                i = getHoursOrDays((int)myRegSettings.CheckEveryXmin);
                 //check to see if it's a day value or a minute value...
                 radCheckAtTime.Checked = true;
                 if (j < 1440)
@@ -752,7 +752,7 @@ namespace QuikProtect
 
             }
         }
-        private int getMinutes(int value)
+        private int getHoursOrDays(int value)
         {
             int i = 0;
             if ((value >= 60) && (value < 1440))
