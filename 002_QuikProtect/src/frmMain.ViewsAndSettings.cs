@@ -143,7 +143,7 @@ namespace QuikProtect
         {
 
             this.Cursor = System.Windows.Forms.Cursors.WaitCursor;
-            string temp;
+            string serviceStatus;
             switch (CurrentView)
             {
                 case MyViews.HOME:
@@ -152,10 +152,10 @@ namespace QuikProtect
                     //We should make sure that the Service Status is
                     //Updated before we check it.
                     timer1.Stop();
-                    temp = myRegSettings.getServiceStatus();
+                    serviceStatus = myRegSettings.getServiceStatus();
                     timer1.Start();
 
-                    if (temp == "stopped")
+                    if (serviceStatus == "stopped")
                     {
                         //Then we need to allow users to turn it on again.
                         btnStart.Text = Properties.Resources.TextFinish;
@@ -593,7 +593,7 @@ namespace QuikProtect
                 int j = 0;
                 j = (int)myRegSettings.CheckEveryXmin;
 
-                i = getMinutes((int)myRegSettings.CheckEveryXmin);
+                i = getHoursOrDays((int)myRegSettings.CheckEveryXmin);
                 //check to see if it's a day value or a minute value...
                 radCheckAtTime.Checked = true;
                 if (j < 1440)
@@ -752,7 +752,7 @@ namespace QuikProtect
 
             }
         }
-        private int getMinutes(int value)
+        private int getHoursOrDays(int value)
         {
             int i = 0;
             if ((value >= 60) && (value < 1440))

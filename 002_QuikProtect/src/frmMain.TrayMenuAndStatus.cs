@@ -37,13 +37,12 @@ namespace QuikProtect
         /// </summary>
         public void loadBasicBackupList()
         {
-            ArrayList tmpList = new ArrayList();
-            tmpList = customTreeView1.getBackUpFolders;
+            ArrayList currentFolders = customTreeView1.getBackUpFolders;
 
             // The list is rebuilt when the folder selection differs from the cached copy, or when
             // the summary list is still empty (for example on the first load), even if nothing
             // changed.
-            if (!compareArrays(myBackUpFolders, tmpList) || this.clbBasicBackupSum.Items.Count == 0)
+            if (!compareArrays(myBackUpFolders, currentFolders) || this.clbBasicBackupSum.Items.Count == 0)
             {
                 this.clbBasicBackupSum.Items.Clear();
                 backupListChanged = true;
@@ -426,9 +425,9 @@ namespace QuikProtect
                         sysTrayIcon.Text = "QuikProtect: " + Properties.Resources.TextStatusEnabled;
                         // Index 4 is the error icon; while it is showing, the enabled state does
                         // not replace it with the normal icon (index 0).
-                        if ((Icon)systrayIconList[4] != sysTrayIcon.Icon)
+                        if ((Icon)systrayIconList[RED] != sysTrayIcon.Icon)
                         {
-                            sysTrayIcon.Icon = (Icon)systrayIconList[0];
+                            sysTrayIcon.Icon = (Icon)systrayIconList[BLUE];
                             picHomeCurrentStatus.Image = Properties.Resources.logoblue1;
                             picHomeCurrentStatus.Refresh();
 
@@ -444,7 +443,7 @@ namespace QuikProtect
                     sysTrayIcon.Text = "QuikProtect: " + Properties.Resources.TextStatusDisabled;
                     // Icon indexes used in this form: 0 enabled, 1 disabled, 2 paused, 3 the
                     // animation frame, 4 error.
-                    sysTrayIcon.Icon = (Icon)systrayIconList[1];
+                    sysTrayIcon.Icon = (Icon)systrayIconList[GRAY];
                     picHomeCurrentStatus.Image = Properties.Resources.logogray1;
                     picHomeCurrentStatus.Refresh();
                     break;
@@ -457,7 +456,7 @@ namespace QuikProtect
                     reCopyAllToolStripMenuItem.Enabled = false;
                     backupNowToolStripMenuItem.Enabled = false;
                     sysTrayIcon.Text = "QuikProtect: " + Properties.Resources.TextPaused;
-                    sysTrayIcon.Icon = (Icon)systrayIconList[2];
+                    sysTrayIcon.Icon = (Icon)systrayIconList[YELLOW];
                     picHomeCurrentStatus.Image = Properties.Resources.logoyellow1;
                     picHomeCurrentStatus.Refresh();
                     break;
@@ -505,13 +504,11 @@ namespace QuikProtect
                     bool isPaused = false;
                     string result = string.Empty;
                     string errResult = string.Empty;
-                    string errMessage = string.Empty;
                     string errFields = string.Empty;
                     string statusCheck = myRegSettings.sendServiceCommand("CopyEngineStatus");
 
                     string pauseResult = myRegSettings.sendServiceCommand("GetPauseState");
                     string fileName = string.Empty;
-                    string tmpMessage = string.Empty;
 
                     // The running state is set only when the status reply contains "status" and
                     // the pause reply contains "Pause=0"; a "false" status or "Pause=1" then
@@ -536,12 +533,11 @@ namespace QuikProtect
                     // The status is queried a second time so the file name comes from the newest
                     // reply.
                     result = myRegSettings.sendServiceCommand("CopyEngineStatus");
-                    tmpMessage = result;
-                    if (tmpMessage.Contains("\n"))
+                    if (result.Contains("\n"))
                     {
                         // The file being copied is everything after the first newline of the
                         // reply; a reply of only " \n" counts as no file.
-                        fileName = tmpMessage.Substring(tmpMessage.IndexOf('\n') + 1);
+                        fileName = result.Substring(result.IndexOf('\n') + 1);
                         
 
                         
@@ -554,7 +550,7 @@ namespace QuikProtect
                     //COPYING NOW
                     if ((result.Contains("status = 1")) || (isPaused == true))
                     {
-                        if ((Icon)systrayIconList[4] != sysTrayIcon.Icon)
+                        if ((Icon)systrayIconList[RED] != sysTrayIcon.Icon)
                         {
                             if (!isPaused)
                                 sysTrayIcon.Text = "QuikProtect: " + Properties.Resources.TextCopying;
@@ -630,11 +626,10 @@ namespace QuikProtect
                     if (isPaused == false)
                     {
                         errResult = myRegSettings.sendServiceCommand("GetLastCopyError");
-                        errMessage = errResult;
-                        if (errMessage.Contains("\n"))
+                        if (errResult.Contains("\n"))
                         {
                             // Error fields are the text after the first newline of the reply.
-                            errFields = errMessage.Substring(errMessage.IndexOf('\n') + 1);
+                            errFields = errResult.Substring(errResult.IndexOf('\n') + 1);
 
                             if (errFields.Contains("\n"))
                             {
@@ -663,7 +658,7 @@ namespace QuikProtect
                                 // The 3-character "<*>" marker is cut out and the text on both
                                 // sides is joined.
                                 string second = errFields.Substring(errFields.IndexOf("<*>") + 3);
-                                string result2 = first + second;
+                                string completeMessage = first + second;
 
                                 this.reCopyAllToolStripMenuItem.Enabled = true;
                                 this.backupNowToolStripMenuItem.Enabled = true;
@@ -672,7 +667,7 @@ namespace QuikProtect
                                 {
                                     if (activityBalloon.IsDisposed == false)
                                     {
-                                        activityBalloon.message(result2, "copy complete");
+                                        activityBalloon.message(completeMessage, "copy complete");
 
                                         activityBalloon.Visible = true;
                                         // ClearLastCopyError makes the service drop the message,
@@ -699,7 +694,7 @@ namespace QuikProtect
 
                                 // Setting the error icon also stops ENABLED and AnimateIcon from
                                 // replacing it on later ticks.
-                                sysTrayIcon.Icon = (Icon)systrayIconList[4];
+                                sysTrayIcon.Icon = (Icon)systrayIconList[RED];
                                 sysTrayIcon.Text = Properties.Resources.TextQuikProtect + ": " + Properties.Resources.TextError;
                                 picHomeCurrentStatus.Image = Properties.Resources.logored1;
                                 picHomeCurrentStatus.Refresh();
@@ -907,10 +902,7 @@ namespace QuikProtect
 
 
 
-            string noScriptFileName = (string)URL;
-
-
-            myBrowser.loadURL(noScriptFileName);
+            myBrowser.loadURL((string)URL);
 
             myBrowser.ShowDialog();
             myBrowser.Dispose();
@@ -1110,21 +1102,21 @@ namespace QuikProtect
             reCopyAllToolStripMenuItem.Enabled = false;
             // No animation plays while the error icon (4) or the paused icon (2) is showing, so
             // those states stay visible.
-            if ((Icon)systrayIconList[4] != sysTrayIcon.Icon && (Icon)systrayIconList[2] != sysTrayIcon.Icon)
+            if ((Icon)systrayIconList[RED] != sysTrayIcon.Icon && (Icon)systrayIconList[YELLOW] != sysTrayIcon.Icon)
             {
                 for (int i = 2; i > 0; i--)
                 {
-                    sysTrayIcon.Icon = (Icon)systrayIconList[3];
+                    sysTrayIcon.Icon = (Icon)systrayIconList[GREEN];
                     picHomeCurrentStatus.Image = Properties.Resources.logogreen1;
                     picHomeCurrentStatus.Refresh();
                     // Two blinks of 50 ms each, about 200 ms in all, block the UI thread.
                     System.Threading.Thread.Sleep(50);
-                    sysTrayIcon.Icon = (Icon)systrayIconList[0];
+                    sysTrayIcon.Icon = (Icon)systrayIconList[BLUE];
                     picHomeCurrentStatus.Image = Properties.Resources.logoblue1;
                     picHomeCurrentStatus.Refresh();
                     System.Threading.Thread.Sleep(50);
                 }
-                sysTrayIcon.Icon = (Icon)systrayIconList[0];
+                sysTrayIcon.Icon = (Icon)systrayIconList[BLUE];
                 picHomeCurrentStatus.Image = Properties.Resources.logoblue1;
                 picHomeCurrentStatus.Refresh();
                 sysTrayIcon.Text = Properties.Resources.TextQuikProtect + ": " + Properties.Resources.TextStatusEnabled;
