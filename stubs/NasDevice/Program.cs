@@ -1,6 +1,6 @@
 // Stand-in for a NAS device of class "Carbs" on the network, which QuikProtect's NetDiscovery
 // finds and asks for its shares; a NAS can't be had here. It answers the datagrams written at
-// the top of 002_QuikProtect/src/NetDiscovery.cs on 127.0.0.1:27820. Its name is the name of the
+// the top of QuikProtect/src/NetDiscovery.cs on 127.0.0.1:27820. Its name is the name of the
 // folder it is given and its shares are that folder's sub-folders, read at each request. A
 // share named on the command line is reported with the users count given there (secured when
 // above 0); the others with 0 (open).
